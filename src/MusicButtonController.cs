@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Subscribes to ButtonDown, but the handler has no body, so presses have no effect.
+/// Subscribes to ButtonDown; a press toggles the music through the main menu.
 /// </summary>
 public class MusicButtonController : MonoBehaviour {
 
@@ -21,5 +21,8 @@ public class MusicButtonController : MonoBehaviour {
 
     public void ButtonDown(tk2dButton button)
     {
+        MainMenuManager menuManager = GameObject.Find("main_camera").GetComponent<MainMenuManager>();
+        if (PersistentManager.MUSIC_ENABLED) menuManager.SetMusicOff();
+        else menuManager.SetMusicOn();
     }
 }

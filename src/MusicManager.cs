@@ -90,7 +90,7 @@ public class MusicManager : MonoBehaviour {
 		}
 	}
 	
-	public void PlayMenuSound(MenuSoundType soundType, float volume)
+	public void PlayMenuSound(MenuSoundType soundType, float volume = 1f)
 	{
 		if(!PersistentManager.SOUND_ENABLED)
 			return;
@@ -125,7 +125,7 @@ public class MusicManager : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		
+		PlayMusic(false);
 	}
 	
 	// Update is called once per frame

@@ -91,7 +91,7 @@ public class PaddleController : MonoBehaviour , INinjaListener{
 				return;
 			
 			// Bounces are counted only in LEVEL games.
-			if(GameManager.GameType == GameType.LEVEL){
+			if(GameManager.GameType == GameManager.Type.TYPE_LEVEL){
 				GameManager.Level.JumpNumber++;	
 			}
 			

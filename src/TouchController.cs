@@ -83,10 +83,10 @@ public class TouchController : MonoBehaviour {
 			if(hitObject.tag == GameContstants.NINJA_TAG_NAME && touch.phase == TouchPhase.Began) {
 				NinjaManager ninjaManager = hitObject.GetComponent<NinjaManager>();
 				
-				// In ONE_TOUCH mode any tap steers; in other modes a tap counts only while
+				// In TOUCH mode any tap steers; in other modes a tap counts only while
 				// noMaterial is set. Gravity and force are updated after every press on the ninja
 				// either way.
-				if (GameManager.SteerMode == SteerType.ONE_TOUCH)
+				if (GameManager.SteerMode == GameManager.Steer.TOUCH)
 				{
 					ninjaManager.Tapped(touch.position);
 				} else if (ninjaManager.noMaterial){

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ComboTextController : MonoBehaviour {
+
+	public int Points;
+
+	public string ComboText;
+}

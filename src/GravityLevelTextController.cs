@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GravityLevelTextController : MonoBehaviour {
+
+	public int GravityLevel;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ItemInBubbleWithActionController : MonoBehaviour {
+
+	public enum ItemType {
+		HEAVY,
+		BEER,
+		GRAVITY_OFF,
+		ARMOR
+	}
+}
