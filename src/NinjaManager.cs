@@ -8,6 +8,15 @@ public class NinjaManager : MonoBehaviour {
 
 	public bool GravityOff;
 
+	public bool Heavy;
+
+	public bool Armored;
+
+	/// <summary>Starts a bubble's action on the ninja for the given time; ARMOR lasts until the
+	/// next hit.</summary>
+	public void StartAction(ItemInBubbleWithActionController.ItemType type, float seconds) {
+	}
+
 	public void Tapped(Vector3 position) {
 	}
 
