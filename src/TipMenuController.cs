@@ -1,5 +1,9 @@
 using UnityEngine;
 
+/// <summary>
+/// A campaign tip: of its children (touch_tip, spikes_tip, paddle_tip, lantern_tip) only the one
+/// for TipType shows. It slides in above the ninja and goes on the first tap.
+/// </summary>
 public class TipMenuController : MonoBehaviour {
 
 	public enum Tip {
@@ -11,9 +15,32 @@ public class TipMenuController : MonoBehaviour {
 
 	public Tip TipType;
 
+	private static float SLIDE_TIME = 0.5f;
+	private static float TIP_Y = 0.75f;	// share of the screen height
+
+	// Text ids of the tips, in Tip order
+	private static string[] TIP_TEXT_IDS = {"tap_to_jump", "avoid_spikes", "tilt_phone", "tutorial_4_1_1"};
+
 	public void Show() {
+		string tipName = TipType.ToString().ToLower() + "_tip";
+		foreach (Transform child in transform) {
+			child.gameObject.active = child.name == tipName;
+		}
+		if (LocaleManager.NON_DEFAULT) {
+			GameObject tip = GameUtils.FindChild(gameObject, tipName, false);
+			LocaleManager.SetTextForChild(tip, "txt", TIP_TEXT_IDS[(int) TipType], true, PortingHelper.isHD() ? 0.5f : 0.35f);
+		}
+
+		float y = GScreen.height * TIP_Y;
+		transform.position = new Vector3(-GScreen.width, y, 0);
+		iTween.MoveTo(gameObject, iTween.Hash("x", GScreen.width / 2, "y", y, "time", SLIDE_TIME));
 	}
 
 	public void MoveAwayAndDestroy() {
+		iTween.MoveTo(gameObject, iTween.Hash("x", GScreen.width * 2, "time", SLIDE_TIME, "oncomplete", "MovedAway"));
+	}
+
+	private void MovedAway() {
+		Destroy(gameObject);
 	}
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +16,8 @@ public static class Play {
 		StandIn.Echo = false;
 		StandIn.Seed(1);
 		StandIn.Language = language;
+		// A new launch: the statics a new process would start with.
+		typeof(PersistentManager).GetField("rateMenuShown", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		ChartboostManager.CB_COUNTER_FOR_MENU = ChartboostManager.SHOW_CB_THRESHOLD_FOR_MENU;
 		CampaignSelectionManager.episodeOnFocus = GameUtils.EpisodeType.VILLAGE;
 		Scenes.HD = hd;
