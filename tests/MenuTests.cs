@@ -140,4 +140,22 @@ public class MenuTests {
 			File.Delete(prefs);
 		}
 	}
+
+	[Fact]
+	public void TheGameSceneResumesTheMusicShowsTheBannerAndClanksRiseWithPendingHits() {
+		Play.ToMainMenu();
+		Play.Do("press play_button", "wait 0.1", "press campaign_button", "wait 0.1", "press village/level_item:1", "wait 0.1");
+		Assert.True(Play.Printed("[ad] banner closed"));
+		Play.ClearOutput();
+		Play.Do("press play_button", "wait 0.1");
+		Assert.Equal(new[] { "[music] pause game_theme", "[music] play game_theme" }, StandIn.Output.FindAll(l => l.StartsWith("[music]")));
+		Assert.True(Play.Printed("[ad] banner 7"));
+
+		ComboManager combo = GameObject.Find("game_manager").GetComponent<ComboManager>();
+		Play.ClearOutput();
+		for (int i = 0; i < 3; i++) {
+			combo.AddComboItem(Time.time);
+		}
+		Assert.Equal(new[] { "[sound] clank0 0.5", "[sound] clank1 0.5", "[sound] clank2 0.5" }, StandIn.Output.FindAll(l => l.StartsWith("[sound]")));
+	}
 }
