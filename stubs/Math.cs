@@ -13,14 +13,6 @@ namespace UnityEngine {
 			this.x = x;
 			this.y = y;
 		}
-
-		public static implicit operator Vector3(Vector2 v) {
-			return new Vector3(v.x, v.y, 0);
-		}
-
-		public static implicit operator Vector2(Vector3 v) {
-			return new Vector2(v.x, v.y);
-		}
 	}
 
 	public struct Vector3 {
@@ -54,10 +46,6 @@ namespace UnityEngine {
 
 		public static Vector3 operator -(Vector3 a, Vector3 b) {
 			return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-		}
-
-		public static Vector3 operator -(Vector3 a) {
-			return new Vector3(-a.x, -a.y, -a.z);
 		}
 
 		public static Vector3 operator *(Vector3 a, float d) {
@@ -165,8 +153,6 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
-		public const float PI = (float) Math.PI;
-
 		public static float Abs(float f) {
 			return Math.Abs(f);
 		}

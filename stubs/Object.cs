@@ -184,10 +184,6 @@ namespace UnityEngine {
 			Engine.Send(this, methodName, null);
 		}
 
-		public void SendMessage(string methodName, object value) {
-			Engine.Send(this, methodName, new object[] { value });
-		}
-
 		/// <summary>Active scene objects only.</summary>
 		public static GameObject Find(string name) {
 			foreach (GameObject go in Engine.objects) {
@@ -230,10 +226,6 @@ namespace UnityEngine {
 
 		public T[] GetComponentsInChildren<T>() {
 			return gameObjectRef.GetComponentsInChildren<T>(false);
-		}
-
-		public void SendMessage(string methodName) {
-			gameObjectRef.SendMessage(methodName);
 		}
 	}
 

@@ -21,9 +21,7 @@ namespace UnityEngine {
 	}
 
 	public enum RuntimePlatform {
-		WindowsEditor,
-		Android,
-		IPhonePlayer
+		Android
 	}
 
 	public enum SystemLanguage {
@@ -76,10 +74,7 @@ namespace UnityEngine {
 
 	public enum TouchPhase {
 		Began,
-		Moved,
-		Stationary,
-		Ended,
-		Canceled
+		Ended
 	}
 
 	public struct Touch {
