@@ -24,22 +24,21 @@ public static partial class Scenes {
 		spawnManager.armorPrefab = Bubble("armor_bubble", ItemInBubbleWithActionController.ItemType.ARMOR);
 	}
 
-	private static GameObject ItemArt(string name, float w, float h) {
+	private static GameObject ItemArt(string name, float w, float h, bool trigger) {
 		float scale = HD ? 1 : 0.6f;
 		GameObject item = Art(name, w * scale, h * scale);
-		Box(item, w * scale, h * scale, true);
+		Box(item, w * scale, h * scale, trigger);
 		return item;
 	}
 
 	private static GameObject Item(string name, ItemController.Kind kind, float w, float h) {
-		GameObject item = ItemArt(name, w, h);
-		item.GetComponent<BoxCollider>().isTrigger = kind != ItemController.Kind.PLATFORM;
+		GameObject item = ItemArt(name, w, h, kind != ItemController.Kind.PLATFORM);
 		item.AddComponent<ItemController>().kind = kind;
 		return item;
 	}
 
 	private static GameObject Bubble(string name, ItemInBubbleWithActionController.ItemType type) {
-		GameObject bubble = ItemArt(name, 100, 100);
+		GameObject bubble = ItemArt(name, 100, 100, true);
 		bubble.AddComponent<ItemInBubbleWithActionController>().type = type;
 		return bubble;
 	}
