@@ -104,7 +104,7 @@ public static partial class Scenes {
 
 		manager.noSpikesWallPrefab = StandIn.MakePrefab("no_spikes_wall");
 		Box(manager.noSpikesWallPrefab, Width, 40 * s, false);
-		manager.paddleNormal = Paddle("paddle", 200 * s, 30 * s);
+		manager.paddleNormal = Paddle("paddle", 120, 18);
 		manager.paddleHD = Paddle("paddle_hd", 200, 30);
 
 		deco.cloudPrefab = Art("cloud", 200 * s, 100 * s);

@@ -249,7 +249,7 @@ public class GameManager : MonoBehaviour, INinjaListener {
 
 	private void CreatePaddle() {
 		if (PortingHelper.isHD()) {
-			paddle = Instantiate(paddleNormal) as GameObject;
+			paddle = Instantiate(paddleHD) as GameObject;
 		} else {
 			paddle = Instantiate(paddleNormal) as GameObject;
 		}
@@ -873,10 +873,6 @@ public class GameManager : MonoBehaviour, INinjaListener {
 			SpawnParams.SPAWN_HEAVY_DFLT = 70;
 			SpawnParams.SPAWN_HEAVY = 70;
 			SpawnParams.SPAWN_HEAVY_POINTS = 500;
-
-			SpawnParams.SPAWN_DEP_OBST = 30;
-			SpawnParams.SPAWN_DEP_OBST_DFLT = 30;
-			SpawnParams.SPAWN_DEP_OBST_POINTS = 10;
 		}
 
 		if (Level.LevelNum == 59) {

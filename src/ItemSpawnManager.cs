@@ -403,12 +403,12 @@ public class ItemSpawnManager : MonoBehaviour, INinjaListener, ITouchListener {
 	}
 
 	/// <summary>
-	/// GameManager ends a campaign level with the HUD's GameOver set and an impaled event: then the
-	/// items and queues of the level are cleared.
+	/// GameManager ends a campaign level with the HUD's GameOver set and an impaled event, an endless
+	/// round with the last life's impalement: then the items and queues of the round are cleared.
 	/// </summary>
 	public void NinjaImpaled() {
 		ninjaAlive = false;
-		if (hudManager.GameOver) {
+		if (hudManager.GameOver || hudManager.Lifes <= 0) {
 			burgersLeft = heaviesLeft = beersLeft = 0;
 			foreach (MonoBehaviour item in cameraTransform.GetComponentsInChildren<MonoBehaviour>()) {
 				if (item is ItemController || item is ItemInBubbleWithActionController) {

@@ -44,14 +44,18 @@ public class LevelMenuManager : MonoBehaviour {
 		bool isHd = PortingHelper.isHD();
 
 		if (LevelMenuType == LevelMenu.INTRO) {
-			SetText("level_txt", "LEVEL " + mapLevelNum);
-			SetText("goal_txt", GoalText(level));
+			SetText("level_txt", Text("level_number", mapLevelNum), isHd ? 0.8f : 0.6f);
+			SetText("goal_txt", GoalText(level), isHd ? 0.5f : 0.35f);
 			if (LocaleManager.NON_DEFAULT) {
 				LocaleManager.SetText(GameUtils.FindChild(gameObject, "play_txt"), "play", true, isHd ? 0.8f : 0.6f);
 			}
 		} else {
 			GameUtils.FindChild(gameObject, "success_txt").active = Success;
 			GameUtils.FindChild(gameObject, "failure_txt").active = !Success;
+			if (LocaleManager.NON_DEFAULT) {
+				LocaleManager.SetText(GameUtils.FindChild(gameObject, "success_txt"), "level_complete", true, isHd ? 0.8f : 0.6f);
+				LocaleManager.SetText(GameUtils.FindChild(gameObject, "failure_txt"), "level_failed", true, isHd ? 0.8f : 0.6f);
+			}
 
 			int stars = 0;
 			if (Success) {
@@ -89,31 +93,46 @@ public class LevelMenuManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The level's goal in plain English: what to collect or survive, and the time limit.
+	/// The level's goal in the locale's words: what to collect or survive, and the time limit.
 	/// </summary>
 	private static string GoalText(Level level) {
 		string goal = "";
 		if (level.CollectType == LevelDef.Collect.POINTS) {
-			goal = "Collect " + level.ValuesToCollect + " points";
+			goal = Text("goal_points", level.ValuesToCollect);
 		} else if (level.CollectType == LevelDef.Collect.COMBOS) {
-			goal = "Make " + level.ValuesToCollect + " combos";
+			goal = Text("goal_combos", level.ValuesToCollect);
 		} else if (level.CollectType == LevelDef.Collect.ALL_ITEMS) {
-			goal = "Collect all " + level.ValuesToCollect + " items";
+			goal = Text("goal_all_items", level.ValuesToCollect);
 		} else if (level.SurviveType == LevelDef.Survive.FANS) {
-			goal = "Ride " + level.FanActivationsNum + " fans";
+			goal = Text("goal_fans", level.FanActivationsNum);
 		}
 
 		if (level.SurviveType == LevelDef.Survive.SHURIKENS) {
-			return "Survive the shurikens for " + level.TimeLimit + " s";
+			return Text("goal_shurikens", level.TimeLimit);
 		}
 		if (level.TimeLimit > 0) {
-			goal += " in " + level.TimeLimit + " s";
+			goal = string.Format(LocaleManager.GetText("goal_time"), goal, level.TimeLimit);
 		}
 		return goal;
 	}
 
-	private void SetText(string childName, string text) {
+	/// <summary>
+	/// The text of that id with the number filled in.
+	/// </summary>
+	private static string Text(string id, float number) {
+		return string.Format(LocaleManager.GetText(id), number);
+	}
+
+	/// <summary>
+	/// A text filled with the level's numbers; a non-default locale shows it in the CJK font at
+	/// that scale, as LocaleManager.SetText does for a text id.
+	/// </summary>
+	private void SetText(string childName, string text, float fontScale) {
 		tk2dTextMesh textMesh = GameUtils.FindChild(gameObject, childName).GetComponent<tk2dTextMesh>();
+		if (LocaleManager.NON_DEFAULT) {
+			textMesh.font = FontManager.CJK_FONT_DATA;
+			textMesh.scale = new Vector3(fontScale, fontScale, fontScale);
+		}
 		textMesh.text = text;
 		textMesh.Commit();
 	}

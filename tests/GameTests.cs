@@ -115,7 +115,7 @@ public class GameTests {
 	public void PaddleHoldsTheNinjaUntilTheFirstTapThenBouncesItAtAnAngle() {
 		ToGame("village_game", GameManager.Steer.PADDLE);
 		Play.Do("wait 3.5");
-		Transform paddle = GameObject.Find("paddle(Clone)").transform;
+		Transform paddle = GameObject.Find("paddle_hd(Clone)").transform;
 		Assert.Equal(280f + 15 + 40, Ninja().transform.position.y, 2);
 		Assert.True(Ninja().GetComponent<NinjaManager>().noMaterial);
 

@@ -107,11 +107,19 @@ public class ItemTests {
 		Assert.Equal(2, hud.Lifes);
 		Assert.False(ninja.Armored);
 		Assert.Null(Play.Find("armor_bubble"));
+
+		// The last life's impalement ends the round and takes the items with it.
+		Assert.NotNull(Timed(ref SpawnParams.SPAWN_BRONZE, "bronze_coin"));
+		hud.Lifes = 1;
+		body.useGravity = true;
+		Play.Do("wait 2");
+		Assert.True(Play.Printed("[sound] death 1"));
+		Assert.Equal(0, spawner.GetItemsCount());
 	}
 
 	/// <summary>The ninja falls onto the paddle dx right of its centre; its velocity after.</summary>
 	private Vector3 Bounce(float dx) {
-		ninja.transform.position = Play.Find("paddle").transform.position + new Vector3(dx, 56, -136);
+		ninja.transform.position = Play.Find("paddle_hd").transform.position + new Vector3(dx, 56, -136);
 		body.velocity = new Vector3(0, -200, 0);
 		Play.Do("wait 0.06");
 		return body.velocity;

@@ -90,6 +90,15 @@ public class LevelTests {
 	}
 
 	[Fact]
+	public void LevelFortyFourThrowsObstaclesFromItsStart() {
+		Play.ToMainMenu();
+		ToLevel(GameUtils.EpisodeType.VOLCANO, 4);
+		PlayToNinja();
+		Play.Do("wait 10.1");
+		Assert.NotNull(Play.Find("obstacle"));
+	}
+
+	[Fact]
 	public void FansWinAndNextLevelGoesOnToTheForestMapAndAfterSixtyToTheMainMenu() {
 		Play.ToMainMenu();
 		GameManager gm = ToLevel(GameUtils.EpisodeType.VILLAGE, 12);

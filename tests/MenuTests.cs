@@ -106,6 +106,15 @@ public class MenuTests {
 		Play.ToMainMenu(language: SystemLanguage.Korean);
 		Assert.Equal(0.6f, Play.Find("main_about_label_txt").GetComponent<tk2dTextMesh>().scale.x);
 		Assert.Equal("kr", LocaleManager.LOCALE);
+
+		// The campaign level menu's texts, with the level's numbers in them.
+		GameManager.GameType = GameManager.Type.TYPE_LEVEL;
+		GameManager.Level = LevelDictionary.GetLevel(13, GameUtils.EpisodeType.VILLAGE);
+		Application.LoadLevel("village_game_hd");
+		Play.Do("wait 0.1");
+		Assert.Equal("레벨 13", Play.Shown("level_intro_menu/level_txt"));
+		Assert.Equal("콤보를 3번 하세요 (제한 90초)", Play.Shown("level_intro_menu/goal_txt"));
+		Assert.Same(FontManager.CJK_FONT_DATA, Play.Find("level_intro_menu/goal_txt").GetComponent<tk2dTextMesh>().font);
 	}
 
 	[Fact]

@@ -8,6 +8,10 @@ using Xunit;
 /// <summary>Runs the game as the host does: the same scenes and the same commands.</summary>
 public static class Play {
 
+	/// <summary>The spawn parameters a new process starts with (levels rewrite them).</summary>
+	private static readonly FieldInfo[] spawnFields = typeof(SpawnParams).GetFields();
+	private static readonly object[] spawnDefaults = spawnFields.Select(field => field.GetValue(null)).ToArray();
+
 	/// <summary>A fresh start of the game (prefs kept unless fresh), through splash.</summary>
 	public static void Start(bool hd = true, SystemLanguage language = SystemLanguage.English, bool freshPrefs = true) {
 		string prefs = freshPrefs ? null : StandIn.PrefsFile;
@@ -18,6 +22,9 @@ public static class Play {
 		StandIn.Language = language;
 		// A new launch: the statics a new process would start with.
 		typeof(PersistentManager).GetField("rateMenuShown", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		for (int i = 0; i < spawnFields.Length; i++) {
+			spawnFields[i].SetValue(null, spawnDefaults[i]);
+		}
 		ChartboostManager.CB_COUNTER_FOR_MENU = ChartboostManager.SHOW_CB_THRESHOLD_FOR_MENU;
 		CampaignSelectionManager.episodeOnFocus = GameUtils.EpisodeType.VILLAGE;
 		Scenes.HD = hd;
