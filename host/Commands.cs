@@ -9,7 +9,9 @@ using UnityEngine;
 /// </summary>
 public static class Commands {
 
-	/// <summary>Runs one command; false when the game should end.</summary>
+	/// <summary>
+	/// Runs one command; false when the game should end.
+	/// </summary>
 	public static bool Execute(string line) {
 		string[] words = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0 || words[0].StartsWith("#")) {
@@ -49,7 +51,9 @@ public static class Commands {
 		return !StandIn.QuitRequested;
 	}
 
-	/// <summary>Presses the tk2dButton on the active object (or the first one inside it).</summary>
+	/// <summary>
+	/// Presses the tk2dButton on the active object (or the first one inside it).
+	/// </summary>
 	public static void Press(string path) {
 		GameObject go = Require(path, true);
 		tk2dButton button = go.GetComponent<tk2dButton>() ?? go.GetComponentInChildren<tk2dButton>();
@@ -95,7 +99,9 @@ public static class Commands {
 		return go;
 	}
 
-	/// <summary>The subtree: name, active, position and the text a mesh shows.</summary>
+	/// <summary>
+	/// The subtree: name, active, position and the text a mesh shows.
+	/// </summary>
 	public static string Show(Transform t, string indent) {
 		StringBuilder sb = new StringBuilder();
 		sb.Append(indent).Append(t.name).Append(t.gameObject.activeInHierarchy ? "" : " (inactive)").Append(' ').Append(t.position);

@@ -1,7 +1,9 @@
 using System.Reflection;
 using UnityEngine;
 
-/// <summary>The three game scenes: village, forest and volcano, built by one builder.</summary>
+/// <summary>
+/// The three game scenes: village, forest and volcano, built by one builder.
+/// </summary>
 public static partial class Scenes {
 
 	private static void BuildVillageGame() {

@@ -1,10 +1,14 @@
 using UnityEngine;
 
-/// <summary>The item prefabs of the game scenes.</summary>
+/// <summary>
+/// The item prefabs of the game scenes.
+/// </summary>
 public static partial class Scenes {
 
-	/// <summary>One prefab per item kind: placeholder art and a trigger box of the art's size (a
-	/// platform's box is solid, so the ninja lands on it). Sizes are HD ones, scaled for SD.</summary>
+	/// <summary>
+	/// One prefab per item kind: placeholder art and a trigger box of the art's size (a
+	/// platform's box is solid, so the ninja lands on it). Sizes are HD ones, scaled for SD.
+	/// </summary>
 	private static void SetupItemPrefabs(ItemSpawnManager spawnManager) {
 		spawnManager.bronzePrefab = Item("bronze_coin", ItemController.Kind.BRONZE, 60, 60);
 		spawnManager.silverPrefab = Item("silver_coin", ItemController.Kind.SILVER, 60, 60);

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-/// <summary>The campaign level menus and tips of the game scenes.</summary>
+/// <summary>
+/// The campaign level menus and tips of the game scenes.
+/// </summary>
 public static partial class Scenes {
 
 	private static void SetupLevelPrefabs(GameManager gameManager) {

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-/// <summary>The splash, main menu and game-mode scenes.</summary>
+/// <summary>
+/// The splash, main menu and game-mode scenes.
+/// </summary>
 public static partial class Scenes {
 
 	private static void BuildSplash() {
@@ -30,7 +32,9 @@ public static partial class Scenes {
 		fonts.osakaFont = new tk2dFontData("osaka_font");
 	}
 
-	/// <summary>A prefab of placeholder art.</summary>
+	/// <summary>
+	/// A prefab of placeholder art.
+	/// </summary>
 	private static GameObject Art(string name, float w, float h) {
 		GameObject art = StandIn.MakePrefab(name);
 		art.AddComponent<tk2dSprite>().placeholderSize = new Vector3(w, h, 0);
@@ -75,8 +79,10 @@ public static partial class Scenes {
 		Button(null, "btn_about_back", 80, 80, "GoBack", camera);
 	}
 
-	/// <summary>A lantern button: sprite, button and shine; its label art and the text that
-	/// replaces it in other locales.</summary>
+	/// <summary>
+	/// A lantern button: sprite, button and shine; its label art and the text that
+	/// replaces it in other locales.
+	/// </summary>
 	private static void Lantern(GameObject parent, string name, string label, float x, float y) {
 		GameObject lantern = Sprite(parent, name, x, y, 150, 200).gameObject;
 		lantern.AddComponent<tk2dButton>();
@@ -85,7 +91,9 @@ public static partial class Scenes {
 		Label(lantern, label, 0, 0, "");
 	}
 
-	/// <summary>Label art (a sprite named name) and the text mesh name_txt beside it.</summary>
+	/// <summary>
+	/// Label art (a sprite named name) and the text mesh name_txt beside it.
+	/// </summary>
 	private static GameObject Label(GameObject parent, string name, float x, float y, string text) {
 		GameObject art = Sprite(parent, name, x, y, 200, 60).gameObject;
 		Text(parent, name + "_txt", x, y, text);

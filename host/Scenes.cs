@@ -8,7 +8,9 @@ using UnityEngine;
 /// </summary>
 public static partial class Scenes {
 
-	/// <summary>The HD scheme (800x1280, the default) or a 480x800 device (--sd).</summary>
+	/// <summary>
+	/// The HD scheme (800x1280, the default) or a 480x800 device (--sd).
+	/// </summary>
 	public static bool HD = true;
 
 	public static float Width {
@@ -36,7 +38,9 @@ public static partial class Scenes {
 		StandIn.RegisterScene(name + "_hd", build);
 	}
 
-	/// <summary>An object under parent (a root when parent is null) at a local position.</summary>
+	/// <summary>
+	/// An object under parent (a root when parent is null) at a local position.
+	/// </summary>
 	public static GameObject Node(GameObject parent, string name, float x = 0, float y = 0) {
 		GameObject go = new GameObject(name);
 		if (parent != null) {
@@ -59,7 +63,9 @@ public static partial class Scenes {
 		return mesh;
 	}
 
-	/// <summary>A button sprite that sends message to target (its own object when null).</summary>
+	/// <summary>
+	/// A button sprite that sends message to target (its own object when null).
+	/// </summary>
 	public static tk2dButton Button(GameObject parent, string name, float x, float y, string message, GameObject target) {
 		tk2dButton button = Sprite(parent, name, x, y, 120, 80).gameObject.AddComponent<tk2dButton>();
 		button.messageName = message;
@@ -67,7 +73,9 @@ public static partial class Scenes {
 		return button;
 	}
 
-	/// <summary>main_camera at the origin: tk2d's pixel-perfect camera, so screen = world.</summary>
+	/// <summary>
+	/// main_camera at the origin: tk2d's pixel-perfect camera, so screen = world.
+	/// </summary>
 	public static GameObject MainCamera() {
 		GameObject camera = Node(null, "main_camera");
 		tk2dCamera tk = camera.AddComponent<tk2dCamera>();
@@ -88,7 +96,9 @@ public static partial class Scenes {
 		return new AudioClip(name);
 	}
 
-	/// <summary>A data file of src/Resources, copied next to the program.</summary>
+	/// <summary>
+	/// A data file of src/Resources, copied next to the program.
+	/// </summary>
 	public static TextAsset Resource(string fileName) {
 		return new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", fileName)));
 	}

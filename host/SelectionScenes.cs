@@ -1,10 +1,14 @@
 using UnityEngine;
 
-/// <summary>The campaign map, the endless picker and the tutorial.</summary>
+/// <summary>
+/// The campaign map, the endless picker and the tutorial.
+/// </summary>
 public static partial class Scenes {
 
-	/// <summary>The map: campaign_header, episodes (village, forest, volcano: the manager fills
-	/// them with level items) and the arrows under main_camera.</summary>
+	/// <summary>
+	/// The map: campaign_header, episodes (village, forest, volcano: the manager fills
+	/// them with level items) and the arrows under main_camera.
+	/// </summary>
 	private static void BuildCampaignSelection() {
 		GameObject camera = MainCamera();
 		CampaignSelectionManager manager = camera.AddComponent<CampaignSelectionManager>();
@@ -27,8 +31,10 @@ public static partial class Scenes {
 		Button(null, "back_button", 80, 80, "GoBack", camera);
 	}
 
-	/// <summary>A level item: its button art (level_image) sends LoadLevel to the item, the
-	/// number, and three stars.</summary>
+	/// <summary>
+	/// A level item: its button art (level_image) sends LoadLevel to the item, the
+	/// number, and three stars.
+	/// </summary>
 	private static GameObject LevelItem() {
 		GameObject item = StandIn.MakePrefab("level_item");
 		item.AddComponent<LevelItemController>();
@@ -46,9 +52,11 @@ public static partial class Scenes {
 		Button(camera, "arrow_right", Width - 60, Height * 0.45f, "NextEpisode", camera);
 	}
 
-	/// <summary>The endless picker: one panel per episode side by side under main_camera/episodes,
+	/// <summary>
+	/// The endless picker: one panel per episode side by side under main_camera/episodes,
 	/// each with its label, difficulty, lock, play button and score box. A value text sits inside
-	/// its label text, so hiding the label hides the value.</summary>
+	/// its label text, so hiding the label hides the value.
+	/// </summary>
 	private static void BuildEpisodeSelection() {
 		GameObject camera = MainCamera();
 		camera.AddComponent<EpisodeSelectionManager>();
@@ -78,8 +86,10 @@ public static partial class Scenes {
 		}
 	}
 
-	/// <summary>The tutorial: the pages in one strip (tutorial_slides, one screen apart: the control
-	/// choice, page 1 for touch and for paddle, pages 2-4), the lantern and the buttons.</summary>
+	/// <summary>
+	/// The tutorial: the pages in one strip (tutorial_slides, one screen apart: the control
+	/// choice, page 1 for touch and for paddle, pages 2-4), the lantern and the buttons.
+	/// </summary>
 	private static void BuildTutorial() {
 		GameObject camera = MainCamera();
 		camera.AddComponent<TutorialController>();
@@ -111,7 +121,9 @@ public static partial class Scenes {
 		Button(null, "back_button", 80, 80, "GoBack", camera);
 	}
 
-	/// <summary>A tutorial page n screens along the strip: header and txt_1.. texts.</summary>
+	/// <summary>
+	/// A tutorial page n screens along the strip: header and txt_1.. texts.
+	/// </summary>
 	private static void Page(GameObject slides, string name, int n, string header, params string[] lines) {
 		GameObject page = Node(slides, name, Width / 2 + n * Width, Height / 2);
 		Text(page, "header", 0, Height * 0.3f, header);

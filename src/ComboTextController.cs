@@ -6,12 +6,22 @@ using UnityEngine;
 public class ComboTextController : MonoBehaviour {
 
 	// How far (screen units) and how long (seconds) the text rises.
-	private const float RISE = 150.0f;
-	private const float RISE_TIME = 1.5f;
+	private static float RISE = 150.0f;
+	private static float RISE_TIME = 1.5f;
 
-	public int Points;
+	private int _points;
 
-	public string ComboText;
+	private string _comboText;
+
+	public int Points {
+		get { return _points; }
+		set { _points = value; }
+	}
+
+	public string ComboText {
+		get { return _comboText; }
+		set { _comboText = value; }
+	}
 
 	void Start() {
 		Show("combo_label", ComboText);

@@ -6,16 +6,43 @@ using UnityEngine;
 /// </summary>
 public class DecoMovingObjectController : MonoBehaviour {
 
-	public float ObjectWidth;
+	private float _objectWidth;
 
-	/// <summary>Moving left (entering from the right side).</summary>
-	public bool Left;
+	/// <summary>
+	/// Moving left (entering from the right side).
+	/// </summary>
+	private bool _left;
 
-	public float ObjectY;
+	private float _objectY;
 
-	public float ObjectSpeed;
+	private float _objectSpeed;
 
-	public DecoManager.MovingDecoType Type;
+	private DecoManager.MovingDecoType _type;
+
+	public float ObjectWidth {
+		get { return _objectWidth; }
+		set { _objectWidth = value; }
+	}
+
+	public bool Left {
+		get { return _left; }
+		set { _left = value; }
+	}
+
+	public float ObjectY {
+		get { return _objectY; }
+		set { _objectY = value; }
+	}
+
+	public float ObjectSpeed {
+		get { return _objectSpeed; }
+		set { _objectSpeed = value; }
+	}
+
+	public DecoManager.MovingDecoType Type {
+		get { return _type; }
+		set { _type = value; }
+	}
 
 	private DecoManager decoManager;
 
@@ -24,7 +51,9 @@ public class DecoMovingObjectController : MonoBehaviour {
 		PreSetPosition();
 	}
 
-	/// <summary>Just off the side it enters from, at ObjectY.</summary>
+	/// <summary>
+	/// Just off the side it enters from, at ObjectY.
+	/// </summary>
 	public void PreSetPosition() {
 		float x = Left ? GScreen.width + ObjectWidth / 2 : -ObjectWidth / 2;
 		transform.position = new Vector3(x, ObjectY, transform.position.z);

@@ -38,7 +38,9 @@ public class DragonEyesController : MonoBehaviour, INinjaListener {
 		ninja = null;
 	}
 
-	/// <summary>Called right after GameManager placed the new ninja.</summary>
+	/// <summary>
+	/// Called right after GameManager placed the new ninja.
+	/// </summary>
 	public void NinjaSpawned() {
 		ninja = GameObject.Find("ninja(Clone)").transform;
 	}

@@ -7,7 +7,7 @@ using UnityEngine;
 public class GameOverManager : MonoBehaviour {
 
 	// Seconds the score takes to count up.
-	private const float COUNT_TIME = 1.0f;
+	private static float COUNT_TIME = 1.0f;
 
 	private HudManager hudManager;
 
@@ -29,7 +29,9 @@ public class GameOverManager : MonoBehaviour {
 		Show("score_text", "0");
 	}
 
-	/// <summary>Saves the round's points and gravity level, then shows them with the bests.</summary>
+	/// <summary>
+	/// Saves the round's points and gravity level, then shows them with the bests.
+	/// </summary>
 	public void SetupHighs() {
 		hudManager.GetManager().SavePointsAndGravity();
 		roundPoints = hudManager.Points + hudManager.PointsToAppend;

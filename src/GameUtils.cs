@@ -47,7 +47,7 @@ public class GameUtils {
 
 	/// <summary>
 	/// How many items an all-items level lays out for that kind; -1 for a kind without a layout (the
-	/// level then keeps its own ValuesToCollect). The items helper reads the same counts from here.
+	/// level then keeps its own ValuesToCollect).
 	/// </summary>
 	public static int GetAllItemsCount(ItemController.Kind kind) {
 		if (kind == ItemController.Kind.BRONZE) {

@@ -7,11 +7,16 @@ using UnityEngine;
 public class GravityLevelTextController : MonoBehaviour {
 
 	// Seconds to grow in, to stay and to shrink away.
-	private const float IN_TIME = 0.5f;
-	private const float STAY_TIME = 1.0f;
-	private const float OUT_TIME = 0.3f;
+	private static float IN_TIME = 0.5f;
+	private static float STAY_TIME = 1.0f;
+	private static float OUT_TIME = 0.3f;
 
-	public int GravityLevel;
+	private int _gravityLevel;
+
+	public int GravityLevel {
+		get { return _gravityLevel; }
+		set { _gravityLevel = value; }
+	}
 
 	void Start() {
 		tk2dTextMesh mesh = GetComponent<tk2dTextMesh>();

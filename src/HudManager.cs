@@ -7,18 +7,45 @@ using UnityEngine;
 public class HudManager : MonoBehaviour, INinjaListener {
 
 	// Points a second that move from PointsToAppend into Points.
-	private const float APPEND_SPEED = 500.0f;
+	private static float APPEND_SPEED = 500.0f;
 
-	public int Lifes;
+	private int _lifes;
 
-	public float Points;
+	private float _points;
 
-	public float PointsToAppend;
+	private float _pointsToAppend;
 
-	/// <summary>The GameManager's gravity level, kept in step every frame.</summary>
-	public int GravityLevel;
+	/// <summary>
+	/// The GameManager's gravity level, kept in step every frame.
+	/// </summary>
+	private int _gravityLevel;
 
-	public bool GameOver;
+	private bool _gameOver;
+
+	public int Lifes {
+		get { return _lifes; }
+		set { _lifes = value; }
+	}
+
+	public float Points {
+		get { return _points; }
+		set { _points = value; }
+	}
+
+	public float PointsToAppend {
+		get { return _pointsToAppend; }
+		set { _pointsToAppend = value; }
+	}
+
+	public int GravityLevel {
+		get { return _gravityLevel; }
+		set { _gravityLevel = value; }
+	}
+
+	public bool GameOver {
+		get { return _gameOver; }
+		set { _gameOver = value; }
+	}
 
 	private GameManager manager;
 
@@ -82,7 +109,9 @@ public class HudManager : MonoBehaviour, INinjaListener {
 	public void NinjaDestroyed() {
 	}
 
-	/// <summary>The time limit counts from the first spawn (0 is none).</summary>
+	/// <summary>
+	/// The time limit counts from the first spawn (0 is none).
+	/// </summary>
 	public void NinjaSpawned() {
 		countingTime = timeLeft > 0;
 	}

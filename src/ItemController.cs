@@ -31,10 +31,30 @@ public class ItemController : MonoBehaviour {
 	/// Set by the spawner: seconds left in play (0: stays until taken), whether it belongs to an
 	/// all-items layout, and the velocity of a shuriken.
 	/// </summary>
-	public ItemSpawnManager Spawner;
-	public float LiveTime;
-	public bool LaidOut;
-	public Vector3 Velocity;
+	private ItemSpawnManager _spawner;
+	private float _liveTime;
+	private bool _laidOut;
+	private Vector3 _velocity;
+
+	public ItemSpawnManager Spawner {
+		get { return _spawner; }
+		set { _spawner = value; }
+	}
+
+	public float LiveTime {
+		get { return _liveTime; }
+		set { _liveTime = value; }
+	}
+
+	public bool LaidOut {
+		get { return _laidOut; }
+		set { _laidOut = value; }
+	}
+
+	public Vector3 Velocity {
+		get { return _velocity; }
+		set { _velocity = value; }
+	}
 
 	void Update() {
 		if (LiveTime > 0) {
@@ -61,33 +81,33 @@ public class ItemController : MonoBehaviour {
 		}
 		NinjaManager ninja = other.GetComponent<NinjaManager>();
 		switch (kind) {
-		case Kind.OBSTACLE:
-		case Kind.SHURIKEN:
-			Spawner.Hit(ninja);
-			break;
-		case Kind.FAN:
-			// The fan stays for its time and blows the ninja up each time it comes in.
-			ninja.QueueForce(Vector3.up * GameContstants.FORCE_VALUE_ * ItemSpawnManager.FAN_PUSH);
-			Spawner.PlaySound(IngameMusicStore.IngameSoundType.FAN);
-			Spawner.FanActivated();
-			return;
-		case Kind.MAGNET:
-			Spawner.StartMagnet(ninja);
-			Spawner.PlaySound(IngameMusicStore.IngameSoundType.MAGNET);
-			break;
-		case Kind.BURGER:
-			ninja.StartAction(ItemInBubbleWithActionController.ItemType.HEAVY, ItemSpawnManager.ACTION_TIME[(int) ItemInBubbleWithActionController.ItemType.HEAVY]);
-			Spawner.PlaySound(IngameMusicStore.IngameSoundType.HAMBURGER);
-			break;
-		default:
-			// Coins play only their combo clank (there is no coin clip).
-			if (kind == Kind.GOLDBAR) {
-				Spawner.PlaySound(IngameMusicStore.IngameSoundType.GOLDBAR_1 + Random.Range(0, 3));
-			} else if (kind == Kind.PURSE) {
-				Spawner.PlaySound(IngameMusicStore.IngameSoundType.PURSE);
-			}
-			Spawner.Collected(this);
-			break;
+			case Kind.OBSTACLE:
+			case Kind.SHURIKEN:
+				Spawner.Hit(ninja);
+				break;
+			case Kind.FAN:
+				// The fan stays for its time and blows the ninja up each time it comes in.
+				ninja.QueueForce(Vector3.up * GameContstants.FORCE_VALUE_ * ItemSpawnManager.FAN_PUSH);
+				Spawner.PlaySound(IngameMusicStore.IngameSoundType.FAN);
+				Spawner.FanActivated();
+				return;
+			case Kind.MAGNET:
+				Spawner.StartMagnet(ninja);
+				Spawner.PlaySound(IngameMusicStore.IngameSoundType.MAGNET);
+				break;
+			case Kind.BURGER:
+				ninja.StartAction(ItemInBubbleWithActionController.ItemType.HEAVY, ItemSpawnManager.ACTION_TIME[(int) ItemInBubbleWithActionController.ItemType.HEAVY]);
+				Spawner.PlaySound(IngameMusicStore.IngameSoundType.HAMBURGER);
+				break;
+			default:
+				// Coins play only their combo clank (there is no coin clip).
+				if (kind == Kind.GOLDBAR) {
+					Spawner.PlaySound(IngameMusicStore.IngameSoundType.GOLDBAR_1 + Random.Range(0, 3));
+				} else if (kind == Kind.PURSE) {
+					Spawner.PlaySound(IngameMusicStore.IngameSoundType.PURSE);
+				}
+				Spawner.Collected(this);
+				break;
 		}
 		Destroy(gameObject);
 	}

@@ -20,12 +20,22 @@ public class ItemInBubbleWithActionController : MonoBehaviour {
 	/// <summary>
 	/// Set by the spawner.
 	/// </summary>
-	public ItemSpawnManager Spawner;
+	private ItemSpawnManager _spawner;
 
 	/// <summary>
 	/// True once the ninja took it: it is no longer in play, only shown in the HUD.
 	/// </summary>
-	public bool Popped;
+	private bool _popped;
+
+	public ItemSpawnManager Spawner {
+		get { return _spawner; }
+		set { _spawner = value; }
+	}
+
+	public bool Popped {
+		get { return _popped; }
+		set { _popped = value; }
+	}
 
 	private float timeLeft = ItemSpawnManager.ITEM_LIVE_TIME;
 

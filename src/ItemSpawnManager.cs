@@ -85,9 +85,12 @@ public class ItemSpawnManager : MonoBehaviour, INinjaListener, ITouchListener {
 	private float lastGoldBarTime = float.MinValue;
 	private float lastPlatformTime = float.MinValue;
 
-	private int burgersLeft, heaviesLeft, beersLeft;
+	private int burgersLeft;
+	private int heaviesLeft;
+	private int beersLeft;
 	private ItemController burger;
-	private ItemInBubbleWithActionController heavy, beer;
+	private ItemInBubbleWithActionController heavy;
+	private ItemInBubbleWithActionController beer;
 
 	private NinjaManager magnetNinja;
 	private float magnetEnd;
@@ -194,18 +197,30 @@ public class ItemSpawnManager : MonoBehaviour, INinjaListener, ITouchListener {
 
 	private GameObject PrefabFor(ItemController.Kind kind) {
 		switch (kind) {
-		case ItemController.Kind.BRONZE: return bronzePrefab;
-		case ItemController.Kind.SILVER: return silverPrefab;
-		case ItemController.Kind.GOLD: return goldPrefab;
-		case ItemController.Kind.DIAMOND: return diamondPrefab;
-		case ItemController.Kind.GOLDBAR: return goldBarPrefab;
-		case ItemController.Kind.PURSE: return pursePrefab;
-		case ItemController.Kind.MAGNET: return magnetPrefab;
-		case ItemController.Kind.OBSTACLE: return obstaclePrefab;
-		case ItemController.Kind.SHURIKEN: return shurikenPrefab;
-		case ItemController.Kind.FAN: return fanPrefab;
-		case ItemController.Kind.PLATFORM: return platformPrefab;
-		default: return burgerPrefab;
+			case ItemController.Kind.BRONZE:
+				return bronzePrefab;
+			case ItemController.Kind.SILVER:
+				return silverPrefab;
+			case ItemController.Kind.GOLD:
+				return goldPrefab;
+			case ItemController.Kind.DIAMOND:
+				return diamondPrefab;
+			case ItemController.Kind.GOLDBAR:
+				return goldBarPrefab;
+			case ItemController.Kind.PURSE:
+				return pursePrefab;
+			case ItemController.Kind.MAGNET:
+				return magnetPrefab;
+			case ItemController.Kind.OBSTACLE:
+				return obstaclePrefab;
+			case ItemController.Kind.SHURIKEN:
+				return shurikenPrefab;
+			case ItemController.Kind.FAN:
+				return fanPrefab;
+			case ItemController.Kind.PLATFORM:
+				return platformPrefab;
+			default:
+				return burgerPrefab;
 		}
 	}
 

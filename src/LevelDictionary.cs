@@ -5,7 +5,7 @@ using System.Xml;
 using UnityEngine;
 
 /// <summary>
-/// The 60 campaign levels from levels.xml, keyed by LevelNum. Every getter returns a fresh copy.
+/// The 60 campaign levels from levels.xml, keyed by LevelNum.
 /// </summary>
 public class LevelDictionary {
 
@@ -49,34 +49,13 @@ public class LevelDictionary {
 	/// levelNum is the map's number within the episode, 1-20.
 	/// </summary>
 	public static Level GetLevel(int levelNum, GameUtils.EpisodeType episode) {
-		return CopyLevel(levels[(int) episode * 20 + levelNum]);
+		return levels[(int) episode * 20 + levelNum];
 	}
 
 	/// <summary>
 	/// The level after levelNum (1-60); GameManager leaves for the map after 20, 40 and 60.
 	/// </summary>
 	public static Level GetNextLevel(int levelNum, GameUtils.EpisodeType episode) {
-		return CopyLevel(levels[levelNum + 1]);
-	}
-
-	private static Level CopyLevel(Level stored) {
-		Level level = new Level();
-		level.LevelNum = stored.LevelNum;
-		level.Episode = stored.Episode;
-		level.SteerMode = stored.SteerMode;
-		level.GravityLevel = stored.GravityLevel;
-		level.HasSpikes = stored.HasSpikes;
-		level.SurviveType = stored.SurviveType;
-		level.CollectType = stored.CollectType;
-		level.ValuesToCollect = stored.ValuesToCollect;
-		level.ValuesCollected = stored.ValuesCollected;
-		level.FanActivationsNum = stored.FanActivationsNum;
-		level.AllItemsType = stored.AllItemsType;
-		level.BurgerOn = stored.BurgerOn;
-		level.HeavyOn = stored.HeavyOn;
-		level.BeerOn = stored.BeerOn;
-		level.JumpNumber = stored.JumpNumber;
-		level.TimeLimit = stored.TimeLimit;
-		return level;
+		return levels[levelNum + 1];
 	}
 }

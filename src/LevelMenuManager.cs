@@ -11,9 +11,19 @@ public class LevelMenuManager : MonoBehaviour {
 		OUTRO
 	}
 
-	public LevelMenu LevelMenuType;
+	private LevelMenu _levelMenuType;
 
-	public bool Success;
+	private bool _success;
+
+	public LevelMenu LevelMenuType {
+		get { return _levelMenuType; }
+		set { _levelMenuType = value; }
+	}
+
+	public bool Success {
+		get { return _success; }
+		set { _success = value; }
+	}
 
 	private static float SLIDE_TIME = 0.5f;
 	private static int MAX_STARS = 3;

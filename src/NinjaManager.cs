@@ -8,21 +8,43 @@ using UnityEngine;
 public class NinjaManager : MonoBehaviour {
 
 	// Seconds the ninja stays on the spikes before it is removed.
-	private const float IMPALED_TIME = 0.5f;
+	private static float IMPALED_TIME = 0.5f;
 
 	// Share of a tap's push while the ninja is heavy.
-	private const float HEAVY_FORCE_FACTOR = 0.6f;
+	private static float HEAVY_FORCE_FACTOR = 0.6f;
 
-	/// <summary>True from spawn until the first tap.</summary>
+	/// <summary>
+	/// True from spawn until the first tap.
+	/// </summary>
 	public bool noMaterial = true;
 
-	public bool Drunk;
+	private bool _drunk;
 
-	public bool GravityOff;
+	private bool _gravityOff;
 
-	public bool Heavy;
+	private bool _heavy;
 
-	public bool Armored;
+	private bool _armored;
+
+	public bool Drunk {
+		get { return _drunk; }
+		set { _drunk = value; }
+	}
+
+	public bool GravityOff {
+		get { return _gravityOff; }
+		set { _gravityOff = value; }
+	}
+
+	public bool Heavy {
+		get { return _heavy; }
+		set { _heavy = value; }
+	}
+
+	public bool Armored {
+		get { return _armored; }
+		set { _armored = value; }
+	}
 
 	private float drunkTime;
 
@@ -49,8 +71,10 @@ public class NinjaManager : MonoBehaviour {
 		body = GetComponent<Rigidbody>();
 	}
 
-	/// <summary>Starts a bubble's action on the ninja for the given time; ARMOR lasts until the
-	/// next hit.</summary>
+	/// <summary>
+	/// Starts a bubble's action on the ninja for the given time; ARMOR lasts until the
+	/// next hit.
+	/// </summary>
 	public void StartAction(ItemInBubbleWithActionController.ItemType type, float seconds) {
 		if (type == ItemInBubbleWithActionController.ItemType.HEAVY) {
 			Heavy = true;
@@ -113,7 +137,9 @@ public class NinjaManager : MonoBehaviour {
 		}
 	}
 
-	/// <summary>Applied at the next physics step: the velocity is reset, then the impulse.</summary>
+	/// <summary>
+	/// Applied at the next physics step: the velocity is reset, then the impulse.
+	/// </summary>
 	public void QueueForce(Vector3 force) {
 		queuedForce = force;
 		forceQueued = true;
@@ -138,7 +164,9 @@ public class NinjaManager : MonoBehaviour {
 		return GameContstants.FORCE_VALUE_;
 	}
 
-	/// <summary>Removes the ninja and tells nobody.</summary>
+	/// <summary>
+	/// Removes the ninja and tells nobody.
+	/// </summary>
 	public void DestroyNinja() {
 		StopAllCoroutines();
 		Destroy(gameObject);

@@ -94,7 +94,6 @@ public class PersistentManager {
 		PlayerPrefs.SetInt(GAME_COUNT_PARAM, count);
 		PlayerPrefs.Save();
 		GameContstants.GAME_COUNT = count;
-		rateMenuShown = false;
 	}
 
 	/// <summary>

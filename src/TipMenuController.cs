@@ -13,10 +13,16 @@ public class TipMenuController : MonoBehaviour {
 		LANTERN
 	}
 
-	public Tip TipType;
+	private Tip _tipType;
+
+	public Tip TipType {
+		get { return _tipType; }
+		set { _tipType = value; }
+	}
 
 	private static float SLIDE_TIME = 0.5f;
-	private static float TIP_Y = 0.75f;	// share of the screen height
+	// Share of the screen height
+	private static float TIP_Y = 0.75f;
 
 	// Text ids of the tips, in Tip order
 	private static string[] TIP_TEXT_IDS = {"tap_to_jump", "avoid_spikes", "tilt_phone", "tutorial_4_1_1"};

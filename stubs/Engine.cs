@@ -7,17 +7,22 @@ using System.Reflection;
 
 namespace UnityEngine {
 
-	/// <summary>Host-facing controls of the engine stand-in.</summary>
+	/// <summary>
+	/// Host-facing controls of the engine stand-in.
+	/// </summary>
 	public static class StandIn {
-		public const float FRAME_TIME = 0.02f;
+		public static float FRAME_TIME = 0.02f;
 
-		public static RuntimePlatform Platform = RuntimePlatform.Android;
 		public static SystemLanguage Language = SystemLanguage.English;
 		public static bool QuitRequested;
 
-		/// <summary>Every printed line (Debug.Log, sounds, URLs, ads), for tests to read.</summary>
+		/// <summary>
+		/// Every printed line (Debug.Log, sounds, URLs, ads), for tests to read.
+		/// </summary>
 		public static readonly List<string> Output = new List<string>();
-		/// <summary>Exceptions thrown by scripts; like Unity, the frame goes on after logging them.</summary>
+		/// <summary>
+		/// Exceptions thrown by scripts; like Unity, the frame goes on after logging them.
+		/// </summary>
 		public static readonly List<Exception> Errors = new List<Exception>();
 		public static bool Echo = true;
 
@@ -37,7 +42,9 @@ namespace UnityEngine {
 			Engine.builders[name] = build;
 		}
 
-		/// <summary>A prefab: an object outside the scene, never found or updated, only cloned.</summary>
+		/// <summary>
+		/// A prefab: an object outside the scene, never found or updated, only cloned.
+		/// </summary>
 		public static GameObject MakePrefab(string name) {
 			Engine.makingPrefab = true;
 			try {
@@ -47,7 +54,9 @@ namespace UnityEngine {
 			}
 		}
 
-		/// <summary>Loads a scene at once (the player's first scene).</summary>
+		/// <summary>
+		/// Loads a scene at once (the player's first scene).
+		/// </summary>
 		public static void LoadScene(string name) {
 			Application.LoadLevel(name);
 			Engine.LoadPending();
@@ -64,8 +73,10 @@ namespace UnityEngine {
 			}
 		}
 
-		/// <summary>A touch: the button is down in the next frame and up in the one after. With a
-		/// target the touch lands wherever the target is in that frame.</summary>
+		/// <summary>
+		/// A touch: the button is down in the next frame and up in the one after. With a
+		/// target the touch lands wherever the target is in that frame.
+		/// </summary>
 		public static void Tap(Vector3 point) {
 			Input.Queue(new Input.Event { tap = true, point = point });
 		}
@@ -86,13 +97,17 @@ namespace UnityEngine {
 			Random.rng = new System.Random(seed);
 		}
 
-		/// <summary>Every scene object, active or not (the host's lookups).</summary>
+		/// <summary>
+		/// Every scene object, active or not (the host's lookups).
+		/// </summary>
 		public static GameObject[] SceneObjects() {
 			return Engine.LiveObjects().ToArray();
 		}
 
-		/// <summary>Back to a fresh player: no objects, time and physics at their defaults, prefs
-		/// in memory only and empty. Registered scenes stay.</summary>
+		/// <summary>
+		/// Back to a fresh player: no objects, time and physics at their defaults, prefs
+		/// in memory only and empty. Registered scenes stay.
+		/// </summary>
 		public static void Reset() {
 			foreach (GameObject go in new List<GameObject>(Engine.objects)) {
 				Engine.DestroyNow(go);
@@ -112,7 +127,6 @@ namespace UnityEngine {
 			Output.Clear();
 			Errors.Clear();
 			QuitRequested = false;
-			Platform = RuntimePlatform.Android;
 			Language = SystemLanguage.English;
 		}
 	}
@@ -150,7 +164,9 @@ namespace UnityEngine {
 			}
 		}
 
-		/// <summary>Behaviours that become active for the first time get their Awake.</summary>
+		/// <summary>
+		/// Behaviours that become active for the first time get their Awake.
+		/// </summary>
 		internal static void Activated(GameObject go) {
 			if (building || !Live(go) || !go.activeInHierarchy) {
 				return;
@@ -214,8 +230,10 @@ namespace UnityEngine {
 			return go;
 		}
 
-		/// <summary>Copies what Unity serializes (public and [SerializeField] fields); references
-		/// into the cloned tree are pointed at the clones.</summary>
+		/// <summary>
+		/// Copies what Unity serializes (public and [SerializeField] fields); references
+		/// into the cloned tree are pointed at the clones.
+		/// </summary>
 		private static void CopyFields(Component from, Component to, Dictionary<Object, Object> map) {
 			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
@@ -343,8 +361,10 @@ namespace UnityEngine {
 			}
 		}
 
-		/// <summary>Every root not marked DontDestroyOnLoad goes, the scene's builder runs, then
-		/// Awake on all the new behaviours.</summary>
+		/// <summary>
+		/// Every root not marked DontDestroyOnLoad goes, the scene's builder runs, then
+		/// Awake on all the new behaviours.
+		/// </summary>
 		internal static void LoadPending() {
 			string name = pendingLevel;
 			pendingLevel = null;
@@ -377,7 +397,9 @@ namespace UnityEngine {
 			}
 		}
 
-		/// <summary>Finds the method by name on the class or its bases, most derived first.</summary>
+		/// <summary>
+		/// Finds the method by name on the class or its bases, most derived first.
+		/// </summary>
 		internal static void Call(MonoBehaviour mb, string name, object[] args) {
 			int count = args == null ? 0 : args.Length;
 			(Type, string, int) key = (mb.GetType(), name, count);

@@ -26,9 +26,6 @@ namespace UnityEngine {
 			this.z = z;
 		}
 
-		public Vector3(float x, float y) : this(x, y, 0) {
-		}
-
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
@@ -50,10 +47,6 @@ namespace UnityEngine {
 
 		public static Vector3 operator *(Vector3 a, float d) {
 			return new Vector3(a.x * d, a.y * d, a.z * d);
-		}
-
-		public static Vector3 operator *(float d, Vector3 a) {
-			return a * d;
 		}
 
 		public static Vector3 operator /(Vector3 a, float d) {
@@ -105,7 +98,9 @@ namespace UnityEngine {
 			return new Quaternion(n.x * s, n.y * s, n.z * s, (float) Math.Cos(half));
 		}
 
-		/// <summary>Rotates the vector: q v q*.</summary>
+		/// <summary>
+		/// Rotates the vector: q v q*.
+		/// </summary>
 		public static Vector3 operator *(Quaternion q, Vector3 v) {
 			Vector3 u = new Vector3(q.x, q.y, q.z);
 			Vector3 t = Cross(u, v) * 2f;
@@ -130,24 +125,15 @@ namespace UnityEngine {
 			this.a = a;
 		}
 
-		public Color(float r, float g, float b) : this(r, g, b, 1) {
-		}
-
 		public static Color white {
 			get { return new Color(1, 1, 1, 1); }
-		}
-
-		public override string ToString() {
-			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 		}
 	}
 
 	public struct Bounds {
-		public Vector3 center;
 		public Vector3 size;
 
-		public Bounds(Vector3 center, Vector3 size) {
-			this.center = center;
+		public Bounds(Vector3 size) {
 			this.size = size;
 		}
 	}
@@ -174,23 +160,27 @@ namespace UnityEngine {
 		}
 
 		public static float Clamp(float value, float min, float max) {
-			return value < min ? min : value > max ? max : value;
+			return Math.Clamp(value, min, max);
 		}
 
 		public static int Clamp(int value, int min, int max) {
-			return value < min ? min : value > max ? max : value;
+			return Math.Clamp(value, min, max);
 		}
 	}
 
 	public static class Random {
 		internal static System.Random rng = new System.Random();
 
-		/// <summary>An int from min up to, not including, max.</summary>
+		/// <summary>
+		/// An int from min up to, not including, max.
+		/// </summary>
 		public static int Range(int min, int max) {
 			return max <= min ? min : rng.Next(min, max);
 		}
 
-		/// <summary>A float from min to max, both included.</summary>
+		/// <summary>
+		/// A float from min to max, both included.
+		/// </summary>
 		public static float Range(float min, float max) {
 			return min + (float) rng.NextDouble() * (max - min);
 		}

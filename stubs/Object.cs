@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's object model (UnityEngine.Object, GameObject, Component,
-// Behaviour, MonoBehaviour, Transform). Not Unity's code: a plain replacement written from the
-// game's calls so that its scripts run on the console host.
+// Behaviour, MonoBehaviour, Transform, Coroutine, WaitForSeconds, SerializeField). Not Unity's
+// code: a plain replacement written from the game's calls so that its scripts run on the console
+// host.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,7 +18,9 @@ namespace UnityEngine {
 			set { _name = value; }
 		}
 
-		/// <summary>Destroyed objects compare equal to null, as in Unity.</summary>
+		/// <summary>
+		/// Destroyed objects compare equal to null, as in Unity.
+		/// </summary>
 		internal static bool IsNull(Object o) {
 			return ReferenceEquals(o, null) || o.destroyed;
 		}
@@ -57,7 +60,9 @@ namespace UnityEngine {
 			return Engine.Instantiate(original, position);
 		}
 
-		/// <summary>Takes effect at the end of the frame; null does nothing.</summary>
+		/// <summary>
+		/// Takes effect at the end of the frame; null does nothing.
+		/// </summary>
 		public static void Destroy(Object obj) {
 			if (!IsNull(obj)) {
 				Engine.toDestroy.Add(obj);
@@ -81,9 +86,6 @@ namespace UnityEngine {
 
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") {
-		}
-
 		public GameObject(string name) {
 			this.name = name;
 			_transform = new Transform();
@@ -104,7 +106,9 @@ namespace UnityEngine {
 			get { return activeSelfFlag && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); }
 		}
 
-		/// <summary>The legacy flag: reads and sets the object's own active state.</summary>
+		/// <summary>
+		/// The legacy flag: reads and sets the object's own active state.
+		/// </summary>
 		public bool active {
 			get { return activeSelfFlag; }
 			set { SetActive(value); }
@@ -135,7 +139,9 @@ namespace UnityEngine {
 			return default(T);
 		}
 
-		/// <summary>This object first, then its active children, depth first.</summary>
+		/// <summary>
+		/// This object first, then its active children, depth first.
+		/// </summary>
 		public T GetComponentInChildren<T>() {
 			T[] all = GetComponentsInChildren<T>(false);
 			return all.Length > 0 ? all[0] : default(T);
@@ -178,13 +184,17 @@ namespace UnityEngine {
 			return c;
 		}
 
-		/// <summary>Calls the named method, public or not, on every component that has it; no
-		/// receiver is no error.</summary>
+		/// <summary>
+		/// Calls the named method, public or not, on every component that has it; no
+		/// receiver is no error.
+		/// </summary>
 		public void SendMessage(string methodName) {
 			Engine.Send(this, methodName, null);
 		}
 
-		/// <summary>Active scene objects only.</summary>
+		/// <summary>
+		/// Active scene objects only.
+		/// </summary>
 		public static GameObject Find(string name) {
 			foreach (GameObject go in Engine.objects) {
 				if (go.name == name && !go.destroyed && go.activeInHierarchy) {
@@ -238,7 +248,9 @@ namespace UnityEngine {
 		internal bool started;
 		internal List<Coroutine> coroutines = new List<Coroutine>();
 
-		/// <summary>Runs the routine to its first yield at once, then on later frames.</summary>
+		/// <summary>
+		/// Runs the routine to its first yield at once, then on later frames.
+		/// </summary>
 		public Coroutine StartCoroutine(IEnumerator routine) {
 			Coroutine c = new Coroutine(routine);
 			coroutines.Add(c);
@@ -251,7 +263,9 @@ namespace UnityEngine {
 		}
 	}
 
-	/// <summary>Position = parent position + localPosition (no parent rotation or scale).</summary>
+	/// <summary>
+	/// Position = parent position + localPosition (no parent rotation or scale).
+	/// </summary>
 	public class Transform : Component, IEnumerable {
 		internal Transform parentRef;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -264,7 +278,9 @@ namespace UnityEngine {
 			set { localPosition = parentRef == null ? value : value - parentRef.position; }
 		}
 
-		/// <summary>Setting the parent keeps the world position.</summary>
+		/// <summary>
+		/// Setting the parent keeps the world position.
+		/// </summary>
 		public Transform parent {
 			get { return parentRef; }
 			set {

@@ -1,35 +1,29 @@
-// Stand-in for Unity's physics (Physics, Rigidbody, Collider, BoxCollider, Collision, Ray,
-// RaycastHit): plain 2D box physics in x/y written from the game's calls, not Unity's code.
+// Stand-in for Unity's physics (ForceMode, Rigidbody, Collider, BoxCollider, Collision, Ray,
+// RaycastHit, Physics): plain 2D box physics in x/y written from the game's calls, not Unity's code.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
 
 	public enum ForceMode {
-		Force,
 		Impulse
 	}
 
+	/// <summary>
+	/// Mass 1: an impulse adds to the velocity as it is.
+	/// </summary>
 	public class Rigidbody : Component {
 		public Vector3 velocity;
-		public float mass = 1;
 		public bool useGravity = true;
-		private Vector3 force;
 
 		public void AddForce(Vector3 f, ForceMode mode) {
-			if (mode == ForceMode.Impulse) {
-				velocity = velocity + f / mass;
-			} else {
-				force = force + f / mass;
-			}
+			velocity = velocity + f;
 		}
 
 		internal void Integrate(float dt) {
 			if (useGravity) {
 				velocity = velocity + Physics.gravity * dt;
 			}
-			velocity = velocity + force * dt;
-			force = Vector3.zero;
 			transform.position = transform.position + velocity * dt;
 		}
 	}
@@ -43,7 +37,9 @@ namespace UnityEngine {
 		}
 	}
 
-	/// <summary>An axis-aligned box of the given size around the object's position.</summary>
+	/// <summary>
+	/// An axis-aligned box of the given size around the object's position.
+	/// </summary>
 	public class BoxCollider : Collider {
 		public Vector3 size = Vector3.one;
 
@@ -54,23 +50,18 @@ namespace UnityEngine {
 
 	public class Collision {
 		public GameObject gameObject;
-		public Transform transform;
-		public Collider collider;
 	}
 
 	public struct Ray {
 		public Vector3 origin;
-		public Vector3 direction;
 
-		public Ray(Vector3 origin, Vector3 direction) {
+		public Ray(Vector3 origin) {
 			this.origin = origin;
-			this.direction = direction;
 		}
 	}
 
 	public struct RaycastHit {
 		public Collider collider;
-		public Vector3 point;
 
 		public Transform transform {
 			get { return collider == null ? null : collider.transform; }
@@ -79,9 +70,11 @@ namespace UnityEngine {
 
 	public static class Physics {
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-		private const float TOUCH = 0.01f;
+		private static float TOUCH = 0.01f;
 
-		/// <summary>Orthographic: the nearest collider whose box holds the ray's x/y.</summary>
+		/// <summary>
+		/// Orthographic: the nearest collider whose box holds the ray's x/y.
+		/// </summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) {
 			hitInfo = new RaycastHit();
 			foreach (Collider c in Colliders()) {
@@ -90,7 +83,6 @@ namespace UnityEngine {
 				bool inside = Math.Abs(ray.origin.x - p.x) <= half.x && Math.Abs(ray.origin.y - p.y) <= half.y;
 				if (inside && (hitInfo.collider == null || p.z < hitInfo.collider.transform.position.z)) {
 					hitInfo.collider = c;
-					hitInfo.point = new Vector3(ray.origin.x, ray.origin.y, p.z);
 				}
 			}
 			return hitInfo.collider != null;
@@ -100,8 +92,10 @@ namespace UnityEngine {
 			return Engine.Live<Collider>().FindAll(c => c.enabled);
 		}
 
-		/// <summary>Moves the bodies, then reports new overlaps: OnTriggerEnter when either is a
-		/// trigger, else OnCollisionEnter, with the body pushed out along the shallower axis.</summary>
+		/// <summary>
+		/// Moves the bodies, then reports new overlaps: OnTriggerEnter when either is a
+		/// trigger, else OnCollisionEnter, with the body pushed out along the shallower axis.
+		/// </summary>
 		internal static void Step(float dt) {
 			foreach (Rigidbody rb in Engine.Live<Rigidbody>()) {
 				rb.Integrate(dt);
@@ -147,8 +141,8 @@ namespace UnityEngine {
 				}
 			}
 			if (Engine.contacts.Add(key)) {
-				Engine.Send(a.gameObject, "OnCollisionEnter", new object[] { new Collision { gameObject = b.gameObject, transform = b.transform, collider = b } });
-				Engine.Send(b.gameObject, "OnCollisionEnter", new object[] { new Collision { gameObject = a.gameObject, transform = a.transform, collider = a } });
+				Engine.Send(a.gameObject, "OnCollisionEnter", new object[] { new Collision { gameObject = b.gameObject } });
+				Engine.Send(b.gameObject, "OnCollisionEnter", new object[] { new Collision { gameObject = a.gameObject } });
 			}
 		}
 
@@ -156,7 +150,9 @@ namespace UnityEngine {
 			return c.GetComponent<Rigidbody>();
 		}
 
-		/// <summary>away: from the other box towards this body.</summary>
+		/// <summary>
+		/// away: from the other box towards this body.
+		/// </summary>
 		private static void PushOut(Rigidbody body, Vector3 away, float ox, float oy) {
 			Vector3 v = body.velocity;
 			if (ox < oy) {

@@ -1,5 +1,6 @@
-// Stand-in for Unity's runtime services (Time, Application, Input, Debug, Screen, PlayerPrefs,
-// AudioSource, AudioClip, TextAsset, Camera): written from the game's calls, not Unity's code.
+// Stand-in for Unity's runtime services (Time, RuntimePlatform, SystemLanguage, Application,
+// KeyCode, TouchPhase, Touch, Input, Debug, Screen, SleepTimeout, PlayerPrefs, AudioClip,
+// AudioSource, TextAsset, Camera): written from the game's calls, not Unity's code.
 // A device's effects (sounds, URLs, quitting) are printed.
 using System;
 using System.Collections.Generic;
@@ -12,7 +13,9 @@ namespace UnityEngine {
 		public static float timeScale = 1;
 		public static float fixedDeltaTime = StandIn.FRAME_TIME;
 
-		/// <summary>The frame time (0.02 s) times timeScale.</summary>
+		/// <summary>
+		/// The frame time (0.02 s) times timeScale.
+		/// </summary>
 		public static float deltaTime { get; internal set; }
 
 		public static float time {
@@ -27,18 +30,13 @@ namespace UnityEngine {
 	public enum SystemLanguage {
 		Chinese,
 		English,
-		French,
-		German,
 		Japanese,
-		Korean,
-		Russian,
-		Spanish,
-		Unknown
+		Korean
 	}
 
 	public static class Application {
 		public static RuntimePlatform platform {
-			get { return StandIn.Platform; }
+			get { return RuntimePlatform.Android; }
 		}
 
 		public static SystemLanguage systemLanguage {
@@ -49,7 +47,9 @@ namespace UnityEngine {
 			get { return Engine.loadedLevel; }
 		}
 
-		/// <summary>The scene loads at the end of the frame; an unknown name is an error.</summary>
+		/// <summary>
+		/// The scene loads at the end of the frame; an unknown name is an error.
+		/// </summary>
 		public static void LoadLevel(string name) {
 			if (!Engine.builders.ContainsKey(name)) {
 				throw new ArgumentException("unknown scene: " + name);
@@ -79,7 +79,6 @@ namespace UnityEngine {
 
 	public struct Touch {
 		public TouchPhase phase;
-		public Vector2 position;
 	}
 
 	public static class Input {
@@ -104,7 +103,9 @@ namespace UnityEngine {
 			get { return new Touch[0]; }
 		}
 
-		/// <summary>Where the last touch is; a touch on an object follows the object.</summary>
+		/// <summary>
+		/// Where the last touch is; a touch on an object follows the object.
+		/// </summary>
 		public static Vector3 mousePosition {
 			get { return target != null ? target.transform.position : point; }
 		}
@@ -168,10 +169,12 @@ namespace UnityEngine {
 	}
 
 	public static class SleepTimeout {
-		public const int NeverSleep = -1;
+		public static int NeverSleep = -1;
 	}
 
-	/// <summary>Kept in memory, and in a file when the host names one (written on every change).</summary>
+	/// <summary>
+	/// Kept in memory, and in a file when the host names one (written on every change).
+	/// </summary>
 	public static class PlayerPrefs {
 		private static readonly Dictionary<string, string> values = new Dictionary<string, string>();
 		internal static string file;
@@ -217,11 +220,6 @@ namespace UnityEngine {
 			Set(key, value.ToString("R", CultureInfo.InvariantCulture));
 		}
 
-		public static void DeleteAll() {
-			values.Clear();
-			Save();
-		}
-
 		public static void Save() {
 			if (file != null) {
 				List<string> lines = new List<string>();
@@ -244,7 +242,9 @@ namespace UnityEngine {
 		}
 	}
 
-	/// <summary>Prints what it plays: music as [music], one-shots as [sound] with their volume.</summary>
+	/// <summary>
+	/// Prints what it plays: music as [music], one-shots as [sound] with their volume.
+	/// </summary>
 	public class AudioSource : Component {
 		public AudioClip clip;
 		public bool loop;
@@ -290,10 +290,12 @@ namespace UnityEngine {
 		}
 	}
 
-	/// <summary>Orthographic and at the origin: a screen point is a world point.</summary>
+	/// <summary>
+	/// Orthographic and at the origin: a screen point is a world point.
+	/// </summary>
 	public class Camera : Component {
 		public Ray ScreenPointToRay(Vector3 position) {
-			return new Ray(new Vector3(position.x, position.y, -10000), Vector3.forward);
+			return new Ray(new Vector3(position.x, position.y, -10000));
 		}
 	}
 }

@@ -7,7 +7,6 @@ using UnityEngine;
 public class iTween : MonoBehaviour {
 
 	public enum LoopType {
-		none,
 		pingPong
 	}
 
@@ -29,7 +28,9 @@ public class iTween : MonoBehaviour {
 	private Vector3 to;
 	private bool stopped;
 
-	/// <summary>Keys are read case-insensitively.</summary>
+	/// <summary>
+	/// Keys are read case-insensitively.
+	/// </summary>
 	public static Hashtable Hash(params object[] args) {
 		Hashtable table = new Hashtable();
 		for (int i = 0; i + 1 < args.Length; i += 2) {
@@ -46,7 +47,9 @@ public class iTween : MonoBehaviour {
 		Launch(target, args, true);
 	}
 
-	/// <summary>Stops every tween in the scene.</summary>
+	/// <summary>
+	/// Stops every tween in the scene.
+	/// </summary>
 	public static void Stop() {
 		foreach (GameObject go in Engine.LiveObjects()) {
 			foreach (iTween tween in go.GetComponents<iTween>()) {
@@ -55,7 +58,9 @@ public class iTween : MonoBehaviour {
 		}
 	}
 
-	/// <summary>A new tween replaces the running one of the same kind on the object.</summary>
+	/// <summary>
+	/// A new tween replaces the running one of the same kind on the object.
+	/// </summary>
 	private static void Launch(GameObject target, Hashtable args, bool scale) {
 		foreach (iTween running in target.GetComponents<iTween>()) {
 			if (running.scale == scale) {
@@ -111,7 +116,12 @@ public class iTween : MonoBehaviour {
 	}
 
 	private Vector3 Current {
-		get { return scale ? transform.localScale : local ? transform.localPosition : transform.position; }
+		get {
+			if (scale) {
+				return transform.localScale;
+			}
+			return local ? transform.localPosition : transform.position;
+		}
 		set {
 			if (scale) {
 				transform.localScale = value;

@@ -10,11 +10,13 @@ public class tk2dCamera : MonoBehaviour {
 
 public class tk2dBaseSprite : MonoBehaviour {
 	public Color color = Color.white;
-	/// <summary>The placeholder art's size, given by the host.</summary>
+	/// <summary>
+	/// The placeholder art's size, given by the host.
+	/// </summary>
 	public Vector3 placeholderSize;
 
 	public Bounds GetBounds() {
-		return new Bounds(Vector3.zero, placeholderSize);
+		return new Bounds(placeholderSize);
 	}
 }
 
@@ -35,7 +37,9 @@ public class tk2dTextMesh : MonoBehaviour {
 	[SerializeField]
 	private string shown = "";
 
-	/// <summary>What the mesh shows: the text as of the last Commit.</summary>
+	/// <summary>
+	/// What the mesh shows: the text as of the last Commit.
+	/// </summary>
 	public string Shown {
 		get { return shown; }
 	}
@@ -54,8 +58,10 @@ public class tk2dButton : MonoBehaviour {
 	public event ButtonHandlerDelegate ButtonDownEvent;
 	public event ButtonHandlerDelegate ButtonUpEvent;
 
-	/// <summary>The host's press: down event, up event, then the message to the target (or to
-	/// the button's own object).</summary>
+	/// <summary>
+	/// The host's press: down event, up event, then the message to the target (or to
+	/// the button's own object).
+	/// </summary>
 	public void Press() {
 		if (ButtonDownEvent != null) {
 			ButtonDownEvent(this);

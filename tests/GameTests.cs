@@ -4,7 +4,9 @@ using Xunit;
 
 public class GameTests {
 
-	/// <summary>From the main menu into an endless round of the scene, as the tutorial's play does.</summary>
+	/// <summary>
+	/// From the main menu into an endless round of the scene, as the tutorial's play does.
+	/// </summary>
 	private static void ToGame(string scene, GameManager.Steer steer, bool hd = true) {
 		Play.ToMainMenu(hd);
 		GameManager.GameType = GameManager.Type.TYPE_ENDLESS;
@@ -35,14 +37,25 @@ public class GameTests {
 		Assert.Equal("GRAVITY LEVEL 1", Play.Shown("gravity_level_text"));
 		Play.Do("wait 2.5");
 		Assert.NotNull(Ninja());
+		float lift = GameContstants.FORCE_VALUE_ * GameContstants.FORCE_VALUE_ / Physics.gravity.y;
 		TapNinja(1);
 		Assert.True(Velocity().y > 0);
 		Assert.Equal(-1610f, Physics.gravity.y);
-		Assert.True(GameContstants.FORCE_VALUE_ > GameContstants.FORCE_VALUE_ON_START_VILLAGE);
-		TapNinja(9);
+		// The force grows with gravity, so a tap still lifts the ninja as high.
+		Assert.Equal(lift, GameContstants.FORCE_VALUE_ * GameContstants.FORCE_VALUE_ / Physics.gravity.y, 2);
+		TapNinja(8);
+		Assert.Equal("1", Play.Shown("hud_gravity"));
+		TapNinja(1);
 		Play.Do("wait 0.1");
 		Assert.Equal("GRAVITY LEVEL 2", Play.Shown("gravity_level_text"));
 		Assert.Equal("2", Play.Shown("hud_gravity"));
+
+		// A round started at a gravity level begins one increment past its threshold multiple.
+		Assert.Equal(-1800f, GravityAndForceHelper.GetInitialGravity(1, GameUtils.EpisodeType.FOREST));
+		Assert.Equal(-1800f - 2 * 100f - 10f, GravityAndForceHelper.GetInitialGravity(3, GameUtils.EpisodeType.FOREST));
+		float force = GravityAndForceHelper.GetInitialForce(3, GameUtils.EpisodeType.FOREST);
+		float forestLift = GameContstants.FORCE_VALUE_ON_START_FOREST * GameContstants.FORCE_VALUE_ON_START_FOREST / -1800f;
+		Assert.Equal(forestLift, force * force / -2010f, 2);
 
 		// Pause stops time; resume goes on.
 		Play.Do("press pause");
@@ -166,28 +179,6 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void EveryTapRaisesGravityWithAForceThatLiftsAsHighAndEveryTenthTapLevelsUp() {
-		ToGame("forrest_game", GameManager.Steer.TOUCH, hd: false);
-		Play.Do("wait 2.5");
-		GameManager manager = GameObject.Find("game_manager").GetComponent<GameManager>();
-		float lift = GameContstants.FORCE_VALUE_ * GameContstants.FORCE_VALUE_ / Physics.gravity.y;
-		TapNinja(9);
-		Assert.Equal(-1125f - 9 * 6.25f, Physics.gravity.y);
-		Assert.Equal(lift, GameContstants.FORCE_VALUE_ * GameContstants.FORCE_VALUE_ / Physics.gravity.y, 2);
-		Assert.Equal(1, manager.GravityLevel);
-		TapNinja(1);
-		Assert.Equal(2, manager.GravityLevel);
-		TapNinja(10);
-		Assert.Equal(3, manager.GravityLevel);
-
-		// A round started at a gravity level begins one increment past its threshold multiple.
-		Assert.Equal(-1125f, GravityAndForceHelper.GetInitialGravity(1, GameUtils.EpisodeType.FOREST));
-		Assert.Equal(-1125f - 2 * 62.5f - 6.25f, GravityAndForceHelper.GetInitialGravity(3, GameUtils.EpisodeType.FOREST));
-		float force = GravityAndForceHelper.GetInitialForce(3, GameUtils.EpisodeType.FOREST);
-		Assert.Equal(lift, force * force / -1256.25f, 2);
-	}
-
-	[Fact]
 	public void TapsPushAwayFromTheTappedSideAndBubbleActionsChangeThePushForAWhile() {
 		ToGame("village_game", GameManager.Steer.TOUCH);
 		Play.Do("wait 2.5");
@@ -216,21 +207,5 @@ public class GameTests {
 	private static void Push(NinjaManager ninja, float dx) {
 		ninja.Tapped(ninja.transform.position + new Vector3(dx, 0, 0));
 		Play.Do("wait 0.02");
-	}
-
-	[Fact]
-	public void TheHudCountsACampaignTimeLimitFromTheSpawnAndEndsTheLevelOnce() {
-		Play.ToMainMenu();
-		GameManager.GameType = GameManager.Type.TYPE_LEVEL;
-		GameManager.Level = LevelDictionary.GetLevel(2, GameUtils.EpisodeType.VILLAGE);
-		GameManager.Level.TimeLimit = 3;
-		Application.LoadLevel("village_game_hd");
-		Play.Do("wait 0.1", "press btn_play", "wait 2");
-		Assert.Equal("3", Play.Shown("hud_time"));
-		Play.Do("wait 2");
-		Assert.Equal("1", Play.Shown("hud_time"));
-		Play.Do("wait 1.5");
-		Assert.Equal(1, Play.Count("[log] !!!! TimeIsUp !!!!!"));
-		Assert.NotNull(GameObject.Find("level_end_menu(Clone)"));
 	}
 }

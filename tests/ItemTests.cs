@@ -8,8 +8,10 @@ public class ItemTests {
 	private NinjaManager ninja;
 	private Rigidbody body;
 
-	/// <summary>An endless round in the village (or campaign level n) up to the first ninja, held
-	/// still where it spawned.</summary>
+	/// <summary>
+	/// An endless round in the village (or campaign level n) up to the first ninja, held
+	/// still where it spawned.
+	/// </summary>
 	private void Round(GameManager.Steer steer, int level = 0) {
 		Play.ToMainMenu();
 		GameManager.GameType = level > 0 ? GameManager.Type.TYPE_LEVEL : GameManager.Type.TYPE_ENDLESS;
@@ -28,14 +30,18 @@ public class ItemTests {
 		body.velocity = Vector3.zero;
 	}
 
-	/// <summary>The ninja moved onto the item for a frame.</summary>
+	/// <summary>
+	/// The ninja moved onto the item for a frame.
+	/// </summary>
 	private void Touch(GameObject item) {
 		Vector3 at = item.transform.position;
 		ninja.transform.position = new Vector3(at.x, at.y, 0);
 		Play.Do("wait 0.02");
 	}
 
-	/// <summary>What a timer brings when its interval is short for a moment.</summary>
+	/// <summary>
+	/// What a timer brings when its interval is short for a moment.
+	/// </summary>
 	private static GameObject Timed(ref float interval, string name) {
 		float keep = interval;
 		interval = 0.1f;
@@ -117,7 +123,9 @@ public class ItemTests {
 		Assert.Equal(0, spawner.GetItemsCount());
 	}
 
-	/// <summary>The ninja falls onto the paddle dx right of its centre; its velocity after.</summary>
+	/// <summary>
+	/// The ninja falls onto the paddle dx right of its centre; its velocity after.
+	/// </summary>
 	private Vector3 Bounce(float dx) {
 		ninja.transform.position = Play.Find("paddle_hd").transform.position + new Vector3(dx, 56, -136);
 		body.velocity = new Vector3(0, -200, 0);
@@ -193,9 +201,21 @@ public class ItemTests {
 		Assert.True(body.velocity.y > GameContstants.FORCE_VALUE_);
 		Assert.True(Play.Printed("[sound] fan 1"));
 		Assert.Equal(1, GameManager.Level.ValuesCollected);
+		Assert.Null(Play.Find("level_end_menu"));
 		ninja.transform.position = new Vector3(100, 1100, 0);
+		hud.Lifes = 1;
 		Play.Do("wait 0.02");
 		Touch(fan);
 		Assert.NotNull(Play.Find("level_end_menu"));
+
+		// One life left: one star, saved, and the next level opens.
+		Play.Do("wait 0.6");
+		Assert.True(Play.Find("level_end_menu/star_1").activeInHierarchy);
+		Assert.False(Play.Find("level_end_menu/star_2").activeInHierarchy);
+		Assert.Equal(1, PersistentManager.GetLevelResults(GameUtils.EpisodeType.VILLAGE, 12).Stars);
+		Assert.Equal(13, PersistentManager.GetEpisodeLevelLocks(GameUtils.EpisodeType.VILLAGE));
+		Play.Do("press level_end_menu/btn_next", "wait 0.6");
+		Assert.Equal("LEVEL 13", Play.Shown("level_intro_menu/level_txt"));
+		Assert.Equal("Make 3 combos in 90 s", Play.Shown("level_intro_menu/goal_txt"));
 	}
 }

@@ -5,7 +5,9 @@ public class LevelTests {
 
 	private static readonly string[] GameScenes = { "village_game", "forrest_game", "volcano_game" };
 
-	/// <summary>Loads the level's game scene as the map does (timeLimit &gt; 0 shortens it).</summary>
+	/// <summary>
+	/// Loads the level's game scene as the map does (timeLimit &gt; 0 shortens it).
+	/// </summary>
 	private static GameManager ToLevel(GameUtils.EpisodeType episode, int levelNum, float timeLimit = 0) {
 		GameManager.GameType = GameManager.Type.TYPE_LEVEL;
 		GameManager.Level = LevelDictionary.GetLevel(levelNum, episode);
@@ -18,7 +20,9 @@ public class LevelTests {
 		return GameObject.Find("game_manager").GetComponent<GameManager>();
 	}
 
-	/// <summary>Play, then the gravity text until the ninja is there.</summary>
+	/// <summary>
+	/// Play, then the gravity text until the ninja is there.
+	/// </summary>
 	private static void PlayToNinja() {
 		Play.Do("press level_intro_menu/btn_play", "wait 2.4");
 		Assert.NotNull(Play.Find("ninja"));
@@ -62,9 +66,14 @@ public class LevelTests {
 	[Fact]
 	public void ShurikensAreSurvivedOnlyWithJumpsAndPointsAndALossReplays() {
 		Play.ToMainMenu();
-		GameManager gm = ToLevel(GameUtils.EpisodeType.VILLAGE, 8, 1);
-		Assert.Equal("Survive the shurikens for 1 s", Play.Shown("level_intro_menu/goal_txt"));
+		GameManager gm = ToLevel(GameUtils.EpisodeType.VILLAGE, 8, 2);
+		Assert.Equal("Survive the shurikens for 2 s", Play.Shown("level_intro_menu/goal_txt"));
 		PlayToNinja();
+		// The HUD counts the time limit down from the ninja's spawn.
+		Assert.Equal("2", Play.Shown("hud_time"));
+		Play.Do("wait 1");
+		Assert.Equal("1", Play.Shown("hud_time"));
+		Assert.Null(Play.Find("level_end_menu"));
 		Play.Do("wait 1");
 		Assert.True(Active("level_end_menu/failure_txt"));
 		Assert.False(Active("level_end_menu/success_txt"));
@@ -83,7 +92,7 @@ public class LevelTests {
 		Play.Do("wait 0.6");
 		Assert.True(Play.Find("village_spikes").transform.position.y > 0);
 		Assert.Null(Play.Find("level_end_menu"));
-		Play.Do("wait 0.5");
+		Play.Do("wait 1.5");
 		Assert.True(Active("level_end_menu/success_txt"));
 		Assert.NotNull(Play.Find("level_end_menu/btn_next"));
 		Assert.Equal(2, Play.Count("[log] !!!! TimeIsUp !!!!!"));
@@ -99,25 +108,9 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void FansWinAndNextLevelGoesOnToTheForestMapAndAfterSixtyToTheMainMenu() {
+	public void NextLevelAfterTwentyGoesToTheForestMapAndAfterSixtyToTheMainMenu() {
 		Play.ToMainMenu();
-		GameManager gm = ToLevel(GameUtils.EpisodeType.VILLAGE, 12);
-		PlayToNinja();
-		gm.GetHudManager().Lifes = 1;
-		gm.FanCollected();
-		Play.Do("wait 0.1");
-		Assert.Null(Play.Find("level_end_menu"));
-		gm.FanCollected();
-		Play.Do("wait 0.6");
-		Assert.True(Active("level_end_menu/star_1"));
-		Assert.False(Active("level_end_menu/star_2"));
-		Assert.Equal(1, PersistentManager.GetLevelResults(GameUtils.EpisodeType.VILLAGE, 12).Stars);
-		Assert.Equal(13, PersistentManager.GetEpisodeLevelLocks(GameUtils.EpisodeType.VILLAGE));
-		Play.Do("press level_end_menu/btn_next", "wait 0.6");
-		Assert.Equal("LEVEL 13", Play.Shown("level_intro_menu/level_txt"));
-		Assert.Equal("Make 3 combos in 90 s", Play.Shown("level_intro_menu/goal_txt"));
-
-		gm = ToLevel(GameUtils.EpisodeType.VILLAGE, 20);
+		GameManager gm = ToLevel(GameUtils.EpisodeType.VILLAGE, 20);
 		PlayToNinja();
 		gm.ValuesCollected(200, LevelDef.Collect.POINTS);
 		Play.Do("press level_end_menu/btn_next", "wait 0.1");

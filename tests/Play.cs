@@ -5,14 +5,20 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Runs the game as the host does: the same scenes and the same commands.</summary>
+/// <summary>
+/// Runs the game as the host does: the same scenes and the same commands.
+/// </summary>
 public static class Play {
 
-	/// <summary>The spawn parameters a new process starts with (levels rewrite them).</summary>
+	/// <summary>
+	/// The spawn parameters a new process starts with (levels rewrite them).
+	/// </summary>
 	private static readonly FieldInfo[] spawnFields = typeof(SpawnParams).GetFields();
 	private static readonly object[] spawnDefaults = spawnFields.Select(field => field.GetValue(null)).ToArray();
 
-	/// <summary>A fresh start of the game (prefs kept unless fresh), through splash.</summary>
+	/// <summary>
+	/// A fresh start of the game (prefs kept unless fresh), through splash.
+	/// </summary>
 	public static void Start(bool hd = true, SystemLanguage language = SystemLanguage.English, bool freshPrefs = true) {
 		string prefs = freshPrefs ? null : StandIn.PrefsFile;
 		StandIn.Reset();
@@ -32,7 +38,9 @@ public static class Play {
 		StandIn.LoadScene("splash");
 	}
 
-	/// <summary>Starts and waits through the logos to the main menu.</summary>
+	/// <summary>
+	/// Starts and waits through the logos to the main menu.
+	/// </summary>
 	public static void ToMainMenu(bool hd = true, SystemLanguage language = SystemLanguage.English) {
 		Start(hd, language);
 		Do("wait 4");

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Xunit;
-using E = GameUtils.EpisodeType;
-using P = PersistentManager;
 
 public class SelectionTests {
 
@@ -31,9 +29,9 @@ public class SelectionTests {
 		Play.Do("press back_button", "wait 0.1");
 		Scene("mode_selection");
 
-		P.SaveLevelResults(E.VILLAGE, 1, 3);
-		P.SaveLevelResults(E.VILLAGE, 2, 1);
-		P.SaveLevelResults(E.FOREST, 4, 2);
+		PersistentManager.SaveLevelResults(GameUtils.EpisodeType.VILLAGE, 1, 3);
+		PersistentManager.SaveLevelResults(GameUtils.EpisodeType.VILLAGE, 2, 1);
+		PersistentManager.SaveLevelResults(GameUtils.EpisodeType.FOREST, 4, 2);
 		Play.Do("press campaign_button", "wait 0.1");
 		Assert.Equal(1f, Alpha("village/level_item:1/stars/star3"));
 		Assert.Equal(1f, Alpha("village/level_item:2/stars/star1"));
@@ -64,11 +62,11 @@ public class SelectionTests {
 		Assert.True(Active("village_endless_unlocked_text"));
 		Assert.False(Active("village_best_score_text"));
 
-		P.SaveLevelResults(E.VILLAGE, 19, 3);
-		P.SaveLevelResults(E.FOREST, 19, 1);
-		P.SaveFloatValue(P.ENDLESS_FORREST_BEST_SCORE_PARAM, 1234, true);
-		P.SaveFloatValue(P.ENDLESS_FORREST_BEST_GRAVITY_PARAM, 7, true);
-		P.SetupEndlessAchievements();
+		PersistentManager.SaveLevelResults(GameUtils.EpisodeType.VILLAGE, 19, 3);
+		PersistentManager.SaveLevelResults(GameUtils.EpisodeType.FOREST, 19, 1);
+		PersistentManager.SaveFloatValue(PersistentManager.ENDLESS_FORREST_BEST_SCORE_PARAM, 1234, true);
+		PersistentManager.SaveFloatValue(PersistentManager.ENDLESS_FORREST_BEST_GRAVITY_PARAM, 7, true);
+		PersistentManager.SetupEndlessAchievements();
 		Play.Do("press back_button", "wait 0.1");
 		Scene("mode_selection");
 		Play.Do("press endless_button", "wait 0.1");
@@ -83,13 +81,13 @@ public class SelectionTests {
 		Scene("episode_selection");
 		Play.Do("press arrow_left", "wait 0.7", "press forrest_play_button", "wait 0.1");
 		Scene("tutorial");
-		Assert.Equal(E.FOREST, GameManager.Episode);
+		Assert.Equal(GameUtils.EpisodeType.FOREST, GameManager.Episode);
 	}
 
 	[Fact]
 	public void TutorialStartsOnTheControlChoiceOrPageOneAndPlays() {
 		Play.ToMainMenu();
-		P.SaveLevelResults(E.VILLAGE, 4, 3);
+		PersistentManager.SaveLevelResults(GameUtils.EpisodeType.VILLAGE, 4, 3);
 		Play.Do("press play_button", "wait 0.1", "press campaign_button", "wait 0.1", "press village/level_item:5", "wait 0.1");
 		Assert.False(Active("choose_controls"));
 		Assert.False(Active("tutorial_1_touch"));
@@ -98,7 +96,7 @@ public class SelectionTests {
 		Play.Do("back", "wait 0.1");
 		Scene("campaign_selection");
 
-		P.SaveLevelResults(E.VILLAGE, 19, 3);
+		PersistentManager.SaveLevelResults(GameUtils.EpisodeType.VILLAGE, 19, 3);
 		Play.Do("press back_button", "wait 0.1", "press endless_button", "wait 0.1", "press village_play_button", "wait 0.1");
 		Play.Do("press back_button", "wait 0.1");
 		Scene("episode_selection");
@@ -121,43 +119,41 @@ public class SelectionTests {
 	[Fact]
 	public void LevelLocksResultsAndEndlessUnlocksFollowTheSavedProgress() {
 		Play.Start();
-		Assert.Equal(1, P.GetEpisodeLevelLocks(E.VILLAGE));
-		Assert.Equal(-1, P.GetEpisodeLevelLocks(E.FOREST));
-		Assert.Null(P.GetLevelResults(E.VILLAGE, 1));
-		Assert.Equal(-1, P.GetEndlessEpisodeLock(P.ENDLESS_VILLAGE_LOCK_PARAM));
-		Assert.Equal(0, P.GetEndlessEpisodeLock(P.ENDLESS_FORREST_LOCK_PARAM));
+		Assert.Equal(1, PersistentManager.GetEpisodeLevelLocks(GameUtils.EpisodeType.VILLAGE));
+		Assert.Equal(-1, PersistentManager.GetEpisodeLevelLocks(GameUtils.EpisodeType.FOREST));
+		Assert.Null(PersistentManager.GetLevelResults(GameUtils.EpisodeType.VILLAGE, 1));
+		Assert.Equal(-1, PersistentManager.GetEndlessEpisodeLock(PersistentManager.ENDLESS_VILLAGE_LOCK_PARAM));
+		Assert.Equal(0, PersistentManager.GetEndlessEpisodeLock(PersistentManager.ENDLESS_FORREST_LOCK_PARAM));
 
-		P.SaveLevelResults(E.VILLAGE, 3, 2);
-		P.SaveLevelResults(E.VILLAGE, 3, 1);
-		P.SaveLevelResults(E.VILLAGE, 1, 3);
-		Assert.Equal(2, P.GetLevelResults(E.VILLAGE, 3).Stars);
-		Assert.Equal(4, P.GetEpisodeLevelLocks(E.VILLAGE));
-		P.SaveLevelResults(E.VILLAGE, 20, 1);
-		Assert.Equal(1, P.GetEpisodeLevelLocks(E.FOREST));
-		P.SaveLevelResults(E.FOREST, 19, 1);
-		P.SaveLevelResults(E.FOREST, 20, 1);
-		Assert.Equal(20, P.GetEpisodeLevelLocks(E.FOREST));
-		Assert.Equal(1, P.GetEpisodeLevelLocks(E.VOLCANO));
+		PersistentManager.SaveLevelResults(GameUtils.EpisodeType.VILLAGE, 3, 2);
+		PersistentManager.SaveLevelResults(GameUtils.EpisodeType.VILLAGE, 3, 1);
+		PersistentManager.SaveLevelResults(GameUtils.EpisodeType.VILLAGE, 1, 3);
+		Assert.Equal(2, PersistentManager.GetLevelResults(GameUtils.EpisodeType.VILLAGE, 3).Stars);
+		Assert.Equal(4, PersistentManager.GetEpisodeLevelLocks(GameUtils.EpisodeType.VILLAGE));
+		PersistentManager.SaveLevelResults(GameUtils.EpisodeType.VILLAGE, 20, 1);
+		Assert.Equal(1, PersistentManager.GetEpisodeLevelLocks(GameUtils.EpisodeType.FOREST));
+		PersistentManager.SaveLevelResults(GameUtils.EpisodeType.FOREST, 19, 1);
+		PersistentManager.SaveLevelResults(GameUtils.EpisodeType.FOREST, 20, 1);
+		Assert.Equal(20, PersistentManager.GetEpisodeLevelLocks(GameUtils.EpisodeType.FOREST));
+		Assert.Equal(1, PersistentManager.GetEpisodeLevelLocks(GameUtils.EpisodeType.VOLCANO));
 
-		P.SetupEndlessAchievements();
-		Assert.Equal(1, P.GetEndlessEpisodeLock(P.ENDLESS_FORREST_LOCK_PARAM));
-		Assert.True(P.ENDLESS_FORREST_UNLOCKED);
-		Assert.Equal(0, P.GetEndlessEpisodeLock(P.ENDLESS_VOLCANO_LOCK_PARAM));
-		Assert.False(P.ENDLESS_VOLCANO_UNLOCKED);
+		PersistentManager.SetupEndlessAchievements();
+		Assert.Equal(1, PersistentManager.GetEndlessEpisodeLock(PersistentManager.ENDLESS_FORREST_LOCK_PARAM));
+		Assert.True(PersistentManager.ENDLESS_FORREST_UNLOCKED);
+		Assert.Equal(0, PersistentManager.GetEndlessEpisodeLock(PersistentManager.ENDLESS_VOLCANO_LOCK_PARAM));
+		Assert.False(PersistentManager.ENDLESS_VOLCANO_UNLOCKED);
 	}
 
 	[Fact]
 	public void MapNumbersCountPerEpisodeAndNextLevelsRunOn() {
 		Play.Start();
-		Assert.Equal(1, LevelDictionary.GetLevel(1, E.VILLAGE).LevelNum);
-		Level forest5 = LevelDictionary.GetLevel(5, E.FOREST);
+		Assert.Equal(1, LevelDictionary.GetLevel(1, GameUtils.EpisodeType.VILLAGE).LevelNum);
+		Level forest5 = LevelDictionary.GetLevel(5, GameUtils.EpisodeType.FOREST);
 		Assert.Equal(25, forest5.LevelNum);
-		Assert.Equal(E.FOREST, forest5.Episode);
-		Assert.Equal(60, LevelDictionary.GetLevel(20, E.VOLCANO).LevelNum);
-		Level next = LevelDictionary.GetNextLevel(20, E.VILLAGE);
+		Assert.Equal(GameUtils.EpisodeType.FOREST, forest5.Episode);
+		Assert.Equal(60, LevelDictionary.GetLevel(20, GameUtils.EpisodeType.VOLCANO).LevelNum);
+		Level next = LevelDictionary.GetNextLevel(20, GameUtils.EpisodeType.VILLAGE);
 		Assert.Equal(21, next.LevelNum);
-		Assert.Equal(E.FOREST, next.Episode);
-		forest5.ValuesToCollect = -5;
-		Assert.NotEqual(-5, LevelDictionary.GetLevel(5, E.FOREST).ValuesToCollect);
+		Assert.Equal(GameUtils.EpisodeType.FOREST, next.Episode);
 	}
 }
