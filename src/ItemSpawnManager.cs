@@ -241,9 +241,14 @@ public class ItemSpawnManager : MonoBehaviour, INinjaListener, ITouchListener {
 	}
 
 	private ItemInBubbleWithActionController SpawnBubble(ItemInBubbleWithActionController.ItemType type) {
-		GameObject prefab = type == ItemInBubbleWithActionController.ItemType.HEAVY ? heavyPrefab :
-			type == ItemInBubbleWithActionController.ItemType.BEER ? beerPrefab :
-			type == ItemInBubbleWithActionController.ItemType.GRAVITY_OFF ? gravityOffPrefab : armorPrefab;
+		GameObject prefab = armorPrefab;
+		if (type == ItemInBubbleWithActionController.ItemType.HEAVY) {
+			prefab = heavyPrefab;
+		} else if (type == ItemInBubbleWithActionController.ItemType.BEER) {
+			prefab = beerPrefab;
+		} else if (type == ItemInBubbleWithActionController.ItemType.GRAVITY_OFF) {
+			prefab = gravityOffPrefab;
+		}
 		ItemInBubbleWithActionController bubble = Place(prefab, RandomPosition()).GetComponent<ItemInBubbleWithActionController>();
 		bubble.Spawner = this;
 		return bubble;

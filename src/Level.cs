@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// One campaign level as read from levels.xml, plus the progress of the round being played.
-/// LevelDictionary hands out copies, so a round may change it freely.
+/// LevelDictionary hands out the stored level itself; ResetLevel clears the round's counters
+/// before each play.
 /// </summary>
 public class Level {
 
