@@ -5,7 +5,6 @@ public class IngameMusicStore : MonoBehaviour
 {
 	/// <summary>
 	/// The numeric values are part of the contract, so keep them stable when adding entries.
-	/// GetClip has no branch for COIN and returns null for it.
 	/// </summary>
 	public enum IngameSoundType{
 		ARMOR		= 0,
@@ -54,7 +53,7 @@ public class IngameMusicStore : MonoBehaviour
 	public	AudioClip	star;
 
 	/// <summary>
-	/// Returns null for COIN and for any value not listed. Callers pass the result to
+	/// Returns null for any value not listed. Callers pass the result to
 	/// PlayIngameSound, which reads the clip's name and therefore needs a non-null clip.
 	/// </summary>
 	public AudioClip GetClip (IngameSoundType type)
@@ -65,6 +64,9 @@ public class IngameMusicStore : MonoBehaviour
 		if (type == IngameSoundType.BEER) {
             return beer;
         }
+		if (type == IngameSoundType.COIN) {
+			return coin1;
+		}
 		if (type == IngameSoundType.CLANK_0) {
             return clank0;
         }

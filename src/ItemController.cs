@@ -100,8 +100,9 @@ public class ItemController : MonoBehaviour {
 				Spawner.PlaySound(IngameMusicStore.IngameSoundType.HAMBURGER);
 				break;
 			default:
-				// Coins play only their combo clank (there is no coin clip).
-				if (kind == Kind.GOLDBAR) {
+				if (kind <= Kind.DIAMOND) {
+					Spawner.PlaySound(IngameMusicStore.IngameSoundType.COIN);
+				} else if (kind == Kind.GOLDBAR) {
 					Spawner.PlaySound(IngameMusicStore.IngameSoundType.GOLDBAR_1 + Random.Range(0, 3));
 				} else if (kind == Kind.PURSE) {
 					Spawner.PlaySound(IngameMusicStore.IngameSoundType.PURSE);

@@ -64,6 +64,7 @@ public class ItemTests {
 		Play.Do("wait 0.5");
 		Assert.Null(Play.Find("bronze_coin"));
 		Assert.Equal(10f, hud.Points);
+		Assert.True(Play.Printed("[sound] coin1 1"));
 		Assert.True(Play.Printed("[sound] clank0 0.5"));
 
 		// Coin intervals shrink toward their minimum as the gravity level rises.
