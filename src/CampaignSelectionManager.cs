@@ -61,9 +61,6 @@ public class CampaignSelectionManager : MonoBehaviour {
 		PortingHelper.RescaleBackground(GameObject.Find("background").transform);
 		
 		if(LocaleManager.NON_DEFAULT){
-			
-			bool hd = PortingHelper.isHD();
-
 			//Use the semi-localized buttons for the header, default takes too much place on other languages
 			episodeText = GameUtils.FindChild(campaignHeader, "episode_txt");						
 			

@@ -307,7 +307,7 @@ public class GameManager : MonoBehaviour, INinjaListener {
 		float ypos = 0;
 		if (Episode == GameUtils.EpisodeType.VILLAGE) {
 			float basePos = PortingHelper.isHD() ? 100 : 90;
-			ypos = GameContstants.ADS_ENABLED ? basePos + AdManager.GetBannerHeight () * 1.0f / 5.0f : basePos;
+			ypos = GameContstants.ADS_ENABLED ? basePos + AdManager.GetBannerHeight () / 5.0f : basePos;
 		} else if (Episode == GameUtils.EpisodeType.FOREST) {
 			ypos = 0f;
 		} else if (Episode == GameUtils.EpisodeType.VOLCANO) {

@@ -40,8 +40,6 @@ public class LevelItemController : MonoBehaviour {
 	void Awake () {
 		campaignSelectionManager = GameObject.Find("main_camera").GetComponent<CampaignSelectionManager>();
 		
-		tk2dButton levelButton = GetComponentInChildren<tk2dButton>();
-		
 		// Makes the button send its message to this object, so a tap reaches LoadLevel below.
 		GetComponentInChildren<tk2dButton>().targetObject = gameObject;
 	}

@@ -74,7 +74,6 @@ public class TouchController : MonoBehaviour {
 		
 	private void Touched(TouchObject touch) {		
 		RaycastHit hit = new RaycastHit();
-		Vector3 screenPosition = new Vector3(touch.position.x, touch.position.y, 100);
 		Ray ray = mainCamera.ScreenPointToRay(touch.position);
 		if (Physics.Raycast(ray, out hit)){		
 			GameObject hitObject = hit.transform.gameObject;	

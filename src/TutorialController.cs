@@ -44,8 +44,6 @@ public class TutorialController : MonoBehaviour
 		
 		PortingHelper.RescaleBackground(GameObject.Find("background").transform);
 		
-		GameObject tut1Touch = GameObject.Find("tutorial_1_touch");
-		GameObject tut1Paddle = GameObject.Find("tutorial_1_paddle");
 		if(GameManager.GameType == GameManager.Type.TYPE_ENDLESS)
 		{
 			tutorialScreen = TutorialScreen.CHOOSE_CONTROLS;
