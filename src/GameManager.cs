@@ -187,7 +187,7 @@ public class GameManager : MonoBehaviour, INinjaListener {
 			ninjaListeners.AddLast(deController);
 		}
 			
-		// Subscribe HeadManager
+		// Subscribe HudManager
 		hudManager = GameObject.Find("game_hud").GetComponent<HudManager>();
 		ninjaListeners.AddLast(hudManager);
 
